@@ -53,7 +53,7 @@ namespace MindBender
             Rectangle viewport_rectangle = new Rectangle(0, 0, viewport.Width, viewport.Height);
             byte transition_alpha = TransitionAlpha;
             // Blending is off because the image is opaque and fills the whole viewport.
-            spriteBatch.Begin(SpriteBlendMode.None);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
             // Tinting by the transition alpha fades the image from black and back again.
             spriteBatch.Draw(backgroundTexture, viewport_rectangle, new Color(transition_alpha, transition_alpha, transition_alpha));
             spriteBatch.End();

@@ -84,7 +84,7 @@ namespace MindBender
         }
         public override void DrawFrontLayer(SpriteBatch sprite_batch) {
             base.DrawFrontLayer(sprite_batch);
-            sprite_batch.Draw(Data.Boss3_ring_texure, Util.Convert(Body.GetPosition()), null, Microsoft.Xna.Framework.Graphics.Color.White, ring_theta, new Vector2(25f,25f), 1f, SpriteEffects.None, 0.5f);
+            sprite_batch.Draw(Data.Boss3_ring_texure, Util.Convert(Body.GetPosition()), null, Color.White, ring_theta, new Vector2(25f,25f), 1f, SpriteEffects.None, 0.5f);
         }
 
         public override GameObjectSource GetSource() { return new GameObjectSource(Constants.BOSS3_INDEX, this.Body.GetPosition(), this.Association, this.StartDirection); }

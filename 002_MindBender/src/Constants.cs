@@ -18,6 +18,13 @@ namespace MindBender
         public const float LEVEL_HEIGHT = 600;
 
         public const float GRID_SIZE = 20f;
+        // Columns and rows of the level grid.
+        public const int DWIDTH = 40;
+        public const int DHEIGHT = 30;
+
+        // The window: the level and the status panel drawn right of it.
+        public const int MW_SCREEN_WIDTH = 1000;
+        public const int MW_SCREEN_HEIGHT = 600;
 
         // Game
         public const int NONE = 0;
@@ -89,6 +96,17 @@ namespace MindBender
         public const int DOWN_LEFT = 6;
         public const int UP_RIGHT = 7;
         public const int UP_LEFT = 8;
+        public const int GFX_RIGHT = RIGHT;
+        public const int GFX_DOWN = DOWN;
+        public const int GFX_LEFT = LEFT;
+        public const int GFX_UP = UP;
+
+        // Angles in degrees
+        public const float MAX_THETA = 360;
+        public const float DEGREE_0 = 0;
+        public const float DEGREE_90 = 90;
+        public const float DEGREE_180 = 180;
+        public const float DEGREE_270 = 270;
 
         // Enemy States
         public const int STANDING = 0;

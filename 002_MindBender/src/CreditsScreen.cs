@@ -184,7 +184,7 @@ namespace MindBender
                 }
 
                 // Sets the colors of the font
-                Color tintTitle = new Color(192, 192, 192, alpha);
+                Color tintTitle = new Color(192, 192, 192, (int)alpha);
                 // The names fade by darkening the RGB values, while the title fades through its
                 // alpha channel.
                 Color tintNames = new Color(alpha, alpha, alpha);
@@ -194,7 +194,7 @@ namespace MindBender
                 SpriteFont entryFont = ScreenManager.EntryFont;
                 string smallCaps;
 
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                 switch (state)
                 {

@@ -12,6 +12,15 @@ namespace MindBender
     /// </summary>
     public class DialogLine
     {
+        /// <summary>
+        /// Who speaks a line; picks the dialog box it is drawn in.
+        /// </summary>
+        public class Char
+        {
+            public const int E114 = 0;
+            public const int L15A = 1;
+        }
+
         private int character;
         private String text;
         private String parsedText;

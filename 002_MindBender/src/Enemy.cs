@@ -15,6 +15,9 @@ namespace MindBender
     /// </summary>
     public abstract class Enemy : DynamicObject, Destructable
     {
+        public const int ATTACK = EnemyController.STATE_ATTACK;
+        public const int PATROL = EnemyController.STATE_PATROL;
+
         /// <summary>
         /// Dying scares allies within this radius, which is the full game width of 800.
         /// </summary>

@@ -112,14 +112,14 @@ namespace MindBender
             // Darken down any other screens that were drawn beneath the popup.
             ScreenManager.FadeBackBufferToBlack(TransitionAlpha);
 
-            sprite_batch.Begin();
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             sprite_batch.Draw(gameOverTexture, viewport_rect, new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha));
             // While active the blood fades in by 5 a frame, so it reaches full in 51 drawn frames.
             if (ScreenState == ScreenState.Active && (bloodAlpha < 255))
                 bloodAlpha += 5;
             else if (ScreenState == ScreenState.TransitionOff)
                 bloodAlpha = TransitionAlpha;
-            sprite_batch.Draw(bloodSpatterTexture, viewport_rect, new Color(255, 255, 255, bloodAlpha));
+            sprite_batch.Draw(bloodSpatterTexture, viewport_rect, new Color(255, 255, 255, (int)bloodAlpha));
             sprite_batch.End();
             // Draw the menu.
             base.Draw(gameTime);

@@ -82,7 +82,7 @@ namespace MindBender
             //Draw object.
             float scale = HEALTH_PACK_SIZE / texture.Width;
             // Scale maps the texture width to 20 units, drawn centred and turned with the body.
-            sprite_batch.Draw(texture, screen_coords, null, Microsoft.Xna.Framework.Graphics.Color.White, Body.GetAngle(), center, scale, SpriteEffects.None, 0); 
+            sprite_batch.Draw(texture, screen_coords, null, Color.White, Body.GetAngle(), center, scale, SpriteEffects.None, 0); 
         }
 
         public override void DrawFrontLayer(SpriteBatch sprite_batch)

@@ -396,8 +396,8 @@ namespace MindBender
         public override void Draw(SpriteBatch sprite_batch)
         {
             // Draw background.
-            sprite_batch.Begin(SpriteBlendMode.AlphaBlend);
-            sprite_batch.Draw(Data.background_texture, Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
+            sprite_batch.Draw(Data.background_texture, Vector2.Zero, Color.White);
 
             // Draw game objects.
             DrawGameObjectsAlpha(sprite_batch);
@@ -405,14 +405,14 @@ namespace MindBender
             sprite_batch.End();
 
             // Draw additive game objects.
-            sprite_batch.Begin(SpriteBlendMode.Additive);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             DrawGameObjectsAdditive(sprite_batch);
 
             sprite_batch.End();
 
             // Draw status panels.
-            sprite_batch.Begin(SpriteBlendMode.AlphaBlend);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Draw status panels.
             DrawStatusPanels(sprite_batch);
@@ -421,11 +421,11 @@ namespace MindBender
 
             if (Constants.debug)
             {
-                sprite_batch.Begin(SpriteBlendMode.AlphaBlend);
+                sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 //Display the level grid for debugging. 
                 LevelGrid.DebugDraw(sprite_batch);
                 // Tints the whole 800 by 600 screen with translucent red in debug mode.
-                sprite_batch.Draw(Data.level_grid_texture, new Rectangle(0, 0, 800, 600), new Microsoft.Xna.Framework.Graphics.Color(255,0,0,64)); 
+                sprite_batch.Draw(Data.level_grid_texture, new Rectangle(0, 0, 800, 600), new Color(255,0,0,64)); 
                 sprite_batch.End();
             }
         }
@@ -443,8 +443,8 @@ namespace MindBender
         public void DrawWithoutStatusPanel(SpriteBatch sprite_batch)
         {
             // Draw background.
-            sprite_batch.Begin(SpriteBlendMode.AlphaBlend);
-            sprite_batch.Draw(Data.background_texture, Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
+            sprite_batch.Draw(Data.background_texture, Vector2.Zero, Color.White);
 
             // Draw game objects.
             DrawGameObjectsAlpha(sprite_batch);

@@ -3,7 +3,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -54,7 +53,7 @@ namespace MindBender {
 
             // The alpha follows the screen transition, so the labels fade in and out with the
             // screen.
-            Color fade_color = new Color(192, 192, 192, this.TransitionAlpha);
+            Color fade_color = new Color(192, 192, 192, (int)this.TransitionAlpha);
 
             //Draw title, level number, and level name
             string upper_label;
@@ -82,7 +81,7 @@ namespace MindBender {
             }
             SpriteFont label_font = ScreenManager.TitleFont;
 
-            sprite_batch.Begin();
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             sprite_batch.DrawString(label_font, upper_label, new Vector2(view_port.Width / 2 - label_font.MeasureString(upper_label).X / 2.0f, 200), fade_color);
             sprite_batch.DrawString(label_font, lower_label, new Vector2(view_port.Width / 2 - label_font.MeasureString(lower_label).X / 2.0f, 250), fade_color);
             sprite_batch.End();

@@ -229,7 +229,7 @@ namespace MindBender
             Vector2 position = levelSelectorPosition;
 
             // Draw each menu entry in turn.
-            sb.Begin();
+            sb.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             // Only the level entries are drawn in this loop; the tutorial and Back are placed
             // separately.
             for (int i = 1; i < menuEntries.Count - 1; i++)
@@ -304,7 +304,7 @@ namespace MindBender
             // Draw the menu title.
             Vector2 titleOrigin = new Vector2(0,
                                               font.LineSpacing / 2 );
-            Color titleColor = new Color(192, 192, 192, TransitionAlpha);
+            Color titleColor = new Color(192, 192, 192, (int)TransitionAlpha);
             const float titleScale = 1.25f;
 
             position.Y -= transitionOffset * 100;

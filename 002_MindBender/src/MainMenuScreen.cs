@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -97,7 +96,7 @@ namespace MindBender
             // At full transition the title sits 200 pixels above its resting place, so it slides
             // in from the top.
             title_loc.Y = title_loc.Y - (offset_amt * 200f);
-            batch.Begin();
+            batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             batch.Draw(Data.E114_title, title_loc, new Color(color_level, color_level, color_level));
             batch.End();
         }

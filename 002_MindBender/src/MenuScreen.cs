@@ -178,7 +178,7 @@ namespace MindBender
                 position.X += transitionOffset * 512;
 
             // Draw each menu entry in turn.
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             for (int i = 0; i < menuEntries.Count; i++)
             {
                 MenuEntry menuEntry = menuEntries[i];
@@ -195,7 +195,7 @@ namespace MindBender
             Vector2 titlePosition = new Vector2(viewport.Width / 2 - font.MeasureString(menuTitle).X * 1.25f /2 , 80);
             // An origin at half the line spacing centres the text vertically on y = 80.
             Vector2 titleOrigin = new Vector2(0, font.LineSpacing / 2);
-            Color titleColor = new Color(192, 192, 192, TransitionAlpha);
+            Color titleColor = new Color(192, 192, 192, (int)TransitionAlpha);
             float titleScale = 1.25f;
 
             // The title rises up to 100 pixels during transitions.

@@ -170,7 +170,7 @@ namespace MindBender
         LevelGridBlock lgb = start;
         List<LevelGridBlock> neighbors = new List<LevelGridBlock>();
        
-        LevelGridBlock[] tmp = start.Neighbors;
+        LevelGridBlock[] tmp = start.Neighbors.ToArray();
         foreach(LevelGridBlock n in tmp)
         {
             if(!n.Impassible())
@@ -182,7 +182,7 @@ namespace MindBender
         // taken.
         while ((lgb.Searched || lgb.BlocksVision()) && neighbors.Count > 0)
         {
-            tmp = lgb.Neighbors;
+            tmp = lgb.Neighbors.ToArray();
             foreach (LevelGridBlock n in tmp)
             {
                 if (!n.Visited && !n.Impassible())
@@ -208,7 +208,7 @@ namespace MindBender
         LevelGridBlock lgb = start;
         List<LevelGridBlock> neighbors = new List<LevelGridBlock>();
 
-        LevelGridBlock[] tmp = start.Neighbors;
+        LevelGridBlock[] tmp = start.Neighbors.ToArray();
         foreach (LevelGridBlock n in tmp)
         {
             if (!n.Impassible())
@@ -219,7 +219,7 @@ namespace MindBender
         // of the farthest in breadth-first steps.
         while (neighbors.Count > 0)
         {
-            tmp = lgb.Neighbors;
+            tmp = lgb.Neighbors.ToArray();
             foreach (LevelGridBlock n in tmp)
             {
                 if (!n.Visited && !n.Impassible())

@@ -57,7 +57,7 @@ namespace MindBender
 						float sign = ((Psychic)obj).PsychicStrength;
 						
 						// Applies the force on the body.
-						if (((Psychic)obj).PsychicForce == (PsychicState.PULL))
+						if (((Psychic)obj).PsychicForce == (Constants.PSYCHIC_PULL))
 						{							
 							// Only a Cursor's pull scares a Scientist; pulls from other psychic
 							// objects apply normal force to it.
@@ -69,7 +69,7 @@ namespace MindBender
 				                ((Scientist)control_target).IsUnderForce = true;
 								
 								// Apply pull forces
-                                Vec2 pull = target_location - obj_location;
+                                Vec2 pull = obj_location - target_location;
                                 // Normalize on a zero vector is not guarded, so coincident
                                 // positions would give an undefined direction.
                                 pull.Normalize();
@@ -81,7 +81,7 @@ namespace MindBender
 							else
 							{
 								// Apply pull forces
-                                Vec2 pull = target_location - obj_location;
+                                Vec2 pull = obj_location - target_location;
                                 pull.Normalize();
                                 pull *= sign;
 								force += pull * PULL_POWER;
@@ -89,7 +89,7 @@ namespace MindBender
 						}
 						
 						// Applies the force on the body
-						if (((Psychic)obj).PsychicForce == (PsychicState.PUSH))
+						if (((Psychic)obj).PsychicForce == (Constants.PSYCHIC_PUSH))
 						{
 							if(control_target is Scientist)
 							{
@@ -99,14 +99,14 @@ namespace MindBender
 				                ((Scientist)control_target).IsUnderForce = true;
 								
 								// Apply push forces
-								Vec2 push = obj_location - target_location;
+								Vec2 push = target_location - obj_location;
                                 push.Normalize();
                                 push *= sign;
 								force += push * PUSH_POWER * SCIENTIST_AMPLIFIER;
 							}
 							else
 							{
-                                Vec2 push = (obj_location - target_location);
+                                Vec2 push = (target_location - obj_location);
                                 push.Normalize();
                                 push *= sign;
 								force += push * PUSH_POWER;
@@ -114,7 +114,7 @@ namespace MindBender
 						}
 						
 						// Applies the clockwise rotating force on the body
-						if (((Psychic)obj).PsychicForce == (PsychicState.TURNCLOCK))
+						if (((Psychic)obj).PsychicForce == (Constants.PSYCHIC_CLOCKWISE))
 						{
 							if(control_target is Scientist)
 							{
@@ -152,7 +152,7 @@ namespace MindBender
 							force += modified_pull;
 						}
 						
-						if (((Psychic)obj).PsychicForce == (PsychicState.TURNCOUNTERCLOCK))
+						if (((Psychic)obj).PsychicForce == (Constants.PSYCHIC_COUNTERCLOCKWISE))
 						{
 							if(control_target is Scientist)
 							{
@@ -184,7 +184,7 @@ namespace MindBender
 							force += modified_pull;
 						}
 						
-						if (((Psychic)obj).PsychicForce == (PsychicState.SHOCKWAVE))
+						if (((Psychic)obj).PsychicForce == (Constants.PSYCHIC_SHOCKWAVE))
 						{
 							if(control_target is Scientist)
 							{

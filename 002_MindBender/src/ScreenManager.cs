@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using System.Diagnostics;
 
 namespace MindBender
@@ -229,11 +228,11 @@ namespace MindBender
         {
             Viewport viewport = GraphicsDevice.Viewport;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(blankTexture,
                                 new Rectangle(0, 0, viewport.Width, viewport.Height),
-                                new Color(0, 0, 0, (byte)alpha));
+                                new Color(0, 0, 0, (int)alpha));
 
             spriteBatch.End();
         }
@@ -242,11 +241,11 @@ namespace MindBender
         {
             Viewport viewport = GraphicsDevice.Viewport;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(blankTexture,
                                 new Rectangle(0, 0, viewport.Width, viewport.Height),
-                                new Color(255, 255, 255, (byte)alpha));
+                                new Color(255, 255, 255, (int)alpha));
 
             spriteBatch.End();
         }

@@ -240,7 +240,7 @@ namespace MindBender
         }
 
         /// <summary>
-        /// Uses y-up angles, with UP at 90. NO_DIRECTION falls back to the same angle as DOWN, and
+        /// Uses y-up angles, with UP at 90. NONE falls back to the same angle as DOWN, and
         /// any other value throws.
         /// </summary>
         public static float DirectionToDegrees(int dir)
@@ -255,7 +255,7 @@ namespace MindBender
                 case Constants.DOWN_LEFT: return 225;
                 case Constants.DOWN: return 270;
                 case Constants.DOWN_RIGHT: return 315;
-                case Constants.NO_DIRECTION: return 270;
+                case Constants.NONE: return 270;
                 default: throw new ArgumentException();
             }
         }
