@@ -177,20 +177,22 @@ namespace ContentAuthoring
         private static LevelBuilder Tutorial()
         {
             LevelBuilder b = new LevelBuilder(3, 5, 0, true).Border();
-            // Start room and the tunnel (rows 5 and 6) to the first room on the right.
-            b.Wall(8, 1, 8, 4).Wall(8, 7, 8, 9).Wall(9, 4, 22, 4).Wall(9, 7, 22, 7).Wall(1, 10, 22, 10);
+            // Start room and the tunnel (rows 5 to 7) to the room on the right.
+            b.Wall(8, 1, 8, 4).Wall(8, 8, 8, 9).Wall(9, 4, 22, 4).Wall(9, 8, 22, 8);
             b.Large(METAL_CRATE, 10, 5).Trigger(1, 5, 4).Trigger(2, 12, 5).Trigger(3, 19, 5);
-            // Room with the red button; its gate leads down.
-            b.Wall(23, 10, 29, 10).Wall(32, 10, 38, 10).Lying(GATE, 30, 10, 1).Upright(BUTTON, 37, 2, 1).Trigger(4, 23, 5);
-            // Below: a wall with a button behind it, and a metal crate to press it with.
-            b.Wall(23, 11, 23, 19).Wall(24, 20, 38, 20).Upright(BUTTON, 26, 12, 2).Wall(27, 11, 27, 14).Wall(27, 17, 27, 19).Upright(GATE, 23, 20, 2);
-            b.Large(WOOD_CRATE, 30, 15).Trigger(5, 30, 12);
-            // The long room along the bottom: wood crates and their packs, then an enemy guard.
-            b.Wall(24, 21, 24, 28).Wall(1, 20, 22, 20);
-            b.Large(WOOD_CRATE, 18, 23, HEALTH).Large(WOOD_CRATE, 18, 26, POISON).Trigger(6, 20, 24).Trigger(7, 14, 24);
-            b.Unit(ENEMY, 5, 13, PATROL, RIGHT).Large(WOOD_CRATE, 10, 16).Large(WOOD_CRATE, 14, 16).Large(METAL_CRATE, 4, 16).Trigger(8, 8, 22);
-            // The level ends at the button in the bottom left corner.
-            b.Upright(BUTTON, 1, 25, 0).Trigger(9, 3, 24);
+            // The red button opens the gate down to the middle room.
+            b.Wall(1, 10, 29, 10).Lying(GATE, 30, 10, 1).Wall(32, 10, 38, 10).Upright(BUTTON, 37, 2, 1).Trigger(4, 23, 5);
+            // Middle room: a button behind a wall, and a wood crate to press it with; its gate
+            // leads down.
+            b.Wall(23, 11, 23, 19).Wall(27, 11, 27, 14).Wall(27, 17, 27, 19).Upright(BUTTON, 25, 12, 2);
+            b.Large(WOOD_CRATE, 31, 14).Trigger(5, 29, 11);
+            b.Wall(1, 20, 9, 20).Wall(12, 20, 29, 20).Lying(GATE, 30, 20, 2).Wall(32, 20, 38, 20);
+            // Bottom room: wood crates that drop packs.
+            b.Large(WOOD_CRATE, 26, 23, HEALTH).Large(WOOD_CRATE, 20, 23, POISON).Trigger(6, 29, 21).Trigger(7, 16, 22);
+            // Through the opening in row 20: an enemy guard, crates to throw, and the button of
+            // association 0 that ends the level.
+            b.Unit(ENEMY, 14, 13, PATROL, RIGHT).Large(WOOD_CRATE, 6, 16).Large(WOOD_CRATE, 16, 16).Large(METAL_CRATE, 19, 12).Trigger(8, 10, 18);
+            b.Upright(BUTTON, 1, 12, 0).Trigger(9, 3, 11);
             return b;
         }
 
