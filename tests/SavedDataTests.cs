@@ -3,6 +3,7 @@ using Xunit;
 
 namespace MindBender.Tests
 {
+    [Collection("Game")]
     public class SavedDataTests
     {
         [Fact]
