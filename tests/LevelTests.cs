@@ -200,5 +200,22 @@ namespace MindBender.Tests
             }
             Assert.True(level.LevelIsDone);
         }
+
+        [Fact]
+        public void EveryLevelHoldsItsBossAndRunsAMinuteWithoutInput()
+        {
+            System.Type[] bosses = { typeof(Boss1), typeof(Boss2), typeof(Boss3), typeof(FinalBossForm2), typeof(FinalBoss) };
+            int[] boss_levels = { 6, 12, 18, 24, 25 };
+            foreach (Level template in Data.levels.Concat(Data.challenges))
+            {
+                Level level = template.Copy();
+                int boss = System.Array.IndexOf(boss_levels, Data.levels.IndexOf(template));
+                if (boss >= 0)
+                    Assert.Contains(level.GameObjects, o => o.GetType() == bosses[boss]);
+                // 1200 steps of 0.05 seconds.
+                for (int i = 0; i < 1200 && !level.LevelIsDone && level.Cursor.Hp > 0; i++)
+                    level.Update();
+            }
+        }
     }
 }

@@ -232,7 +232,10 @@ namespace ContentAuthoring
                     break;
                 case 7:
                     b.Border(14).Wall(15, 1, 15, 11).Wall(15, 18, 15, 28);
-                    b.Large(LASER, 22, 2, 0, DOWN).Large(LASER, 30, 26, 0, UP).Large(WOOD_CRATE, 8, 5, VORTEX).Unit(ENEMY, 34, 8, PATROL, DOWN);
+                    // The beams end at walls, clear of the way through the middle; the guard
+                    // patrols into one.
+                    b.Large(LASER, 22, 1, 0, DOWN).Wall(21, 10, 24, 10).Large(LASER, 30, 27, 0, UP).Wall(29, 19, 32, 19);
+                    b.Large(WOOD_CRATE, 8, 5, VORTEX).Unit(ENEMY, 19, 6, PATROL, RIGHT);
                     break;
                 case 8:
                     b.Border(14).Large(BARREL, 14, 6).Large(BARREL, 14, 22).Large(BARREL, 24, 13).Unit(ENEMY, 28, 6, PATROL, DOWN).Unit(ENEMY, 30, 22, PATROL, RIGHT);
@@ -253,7 +256,7 @@ namespace ContentAuthoring
                     b.Border().Boss(GameObjectContent.BOSS_2, 30, 14).Large(WOOD_CRATE, 14, 6).Large(WOOD_CRATE, 14, 22).Large(METAL_CRATE, 20, 14);
                     break;
                 case 13:
-                    b.Border(14).Wall(12, 8, 28, 8).Wall(12, 21, 28, 21);
+                    b.Border().Wall(12, 8, 28, 8).Wall(12, 21, 28, 21).Upright(BUTTON, 38, 14, 0);
                     b.Unit(SCIENTIST, 20, 4, PATROL, RIGHT).Unit(SCIENTIST, 22, 25, PATROL, RIGHT).Large(WOOD_CRATE, 8, 24, HEALTH).Unit(ENEMY, 32, 14, PATROL, DOWN);
                     break;
                 case 14:
@@ -265,7 +268,7 @@ namespace ContentAuthoring
                     b.Large(WOOD_CRATE, 10, 4).Large(WOOD_CRATE, 10, 24, VORTEX).Large(METAL_CRATE, 24, 14);
                     break;
                 case 16:
-                    b.Border(14).Wall(10, 1, 10, 12, WOOD_BLOCK).Wall(10, 17, 10, 28, WOOD_BLOCK).Wall(25, 5, 25, 24, WOOD_BLOCK);
+                    b.Border().Upright(BUTTON, 38, 14, 0).Wall(10, 1, 10, 12, WOOD_BLOCK).Wall(10, 17, 10, 28, WOOD_BLOCK).Wall(25, 5, 25, 24, WOOD_BLOCK);
                     b.Large(WOOD_CRATE, 16, 8, HEALTH).Unit(SCIENTIST, 32, 8, PATROL, DOWN);
                     break;
                 case 17:
@@ -278,14 +281,15 @@ namespace ContentAuthoring
                     b.Border().Boss(GameObjectContent.BOSS_3, 30, 14).Large(WOOD_CRATE, 12, 5).Large(WOOD_CRATE, 12, 23).Large(BARREL, 20, 8).Large(BARREL, 20, 20);
                     break;
                 case 19:
-                    b.Border(14).Unit(BALL, 8, 8).Unit(SCIENTIST, 24, 6, PATROL, DOWN).Unit(SCIENTIST, 30, 22, PATROL, RIGHT).Large(WOOD_CRATE, 16, 20);
+                    b.Border().Upright(BUTTON, 38, 14, 0).Unit(BALL, 8, 8).Unit(SCIENTIST, 24, 6, PATROL, DOWN).Unit(SCIENTIST, 30, 22, PATROL, RIGHT).Large(WOOD_CRATE, 16, 20);
                     break;
                 case 20:
                     b.Border(14).Wall(20, 1, 20, 12).Wall(20, 17, 20, 28).Upright(GATE, 20, 13, 3).Upright(GATE, 20, 15, 3).Upright(BUTTON, 6, 26, 3);
-                    b.Large(LASER, 10, 2, 0, DOWN).Large(LASER, 30, 26, 0, UP).Unit(ENEMY, 32, 6, PATROL, DOWN);
+                    b.Large(LASER, 10, 1, 0, DOWN).Wall(9, 10, 12, 10).Large(LASER, 30, 27, 0, UP).Wall(29, 19, 32, 19).Unit(ENEMY, 32, 6, PATROL, DOWN);
                     break;
                 case 21:
-                    b.Border(14).Large(LASER, 12, 1, 0, DOWN).Large(LASER, 20, 27, 0, UP).Large(LASER, 28, 1, 0, DOWN).Large(METAL_CRATE, 6, 22);
+                    b.Border(14).Large(LASER, 12, 1, 0, DOWN).Wall(11, 10, 14, 10).Large(LASER, 20, 27, 0, UP).Wall(19, 19, 22, 19);
+                    b.Large(LASER, 28, 1, 0, DOWN).Wall(27, 10, 30, 10).Large(METAL_CRATE, 6, 22).Unit(ENEMY, 20, 6, PATROL, RIGHT);
                     break;
                 case 22:
                     b.Border(14).Wall(14, 6, 26, 6).Wall(14, 23, 26, 23).Unit(ENEMY, 20, 3, PATROL, RIGHT).Unit(SUPER_ENEMY, 20, 26, PATROL, RIGHT);
@@ -305,11 +309,12 @@ namespace ContentAuthoring
         }
 
         /// <summary>
-        /// Challenges: full powers, no dialog, an opening on the right to reach.
+        /// Challenges: full powers, no dialog, an opening on the right to reach; challenge 4 ends
+        /// at a button instead, since fleeing scientists must not leave the grid.
         /// </summary>
         private static LevelBuilder Challenge(int challenge)
         {
-            LevelBuilder b = new LevelBuilder(3, 14, 3, false).Border(14);
+            LevelBuilder b = new LevelBuilder(3, 14, 3, false).Border(challenge == 4 ? -1 : 14);
             switch (challenge)
             {
                 case 1:
@@ -319,10 +324,10 @@ namespace ContentAuthoring
                     b.Unit(SUPER_ENEMY, 20, 6, PATROL, DOWN).Unit(SUPER_ENEMY, 30, 22, PATROL, DOWN).Large(BARREL, 14, 14);
                     break;
                 case 3:
-                    b.Large(CANNON, 12, 1, 0, DOWN).Large(CANNON, 24, 27, 0, UP).Large(LASER, 32, 1, 0, DOWN);
+                    b.Large(CANNON, 12, 1, 0, DOWN).Large(CANNON, 24, 27, 0, UP).Large(LASER, 32, 1, 0, DOWN).Wall(31, 10, 34, 10);
                     break;
                 case 4:
-                    b.Unit(SCIENTIST, 20, 8, PATROL, RIGHT).Unit(SCIENTIST, 24, 20, PATROL, RIGHT).Large(METAL_CRATE, 14, 14);
+                    b.Upright(BUTTON, 38, 14, 0).Unit(SCIENTIST, 20, 8, PATROL, RIGHT).Unit(SCIENTIST, 24, 20, PATROL, RIGHT).Large(METAL_CRATE, 14, 14);
                     break;
                 case 5:
                     b.Wall(20, 1, 20, 12).Wall(20, 17, 20, 28).Upright(GATE, 20, 13, 1).Upright(GATE, 20, 15, 1).Upright(BUTTON, 8, 3, 1).Unit(ENEMY, 30, 8, PATROL, DOWN);
