@@ -29,6 +29,23 @@ namespace MindBender.Tests
             return level;
         }
 
+        /// <summary>
+        /// Plays with the program's level at index replaced by the given one, then puts it back.
+        /// </summary>
+        private static void Playing(System.Collections.Generic.List<Level> levels, int index, Level level, System.Action play)
+        {
+            Level kept = levels[index];
+            levels[index] = level;
+            try
+            {
+                play();
+            }
+            finally
+            {
+                levels[index] = kept;
+            }
+        }
+
         [Fact]
         public void TheGameStartsOnTheMainMenuWithItsMusic()
         {
@@ -79,11 +96,9 @@ namespace MindBender.Tests
         [Fact]
         public void FinishingTheNewestChallengeUnlocksTheNext()
         {
-            Level first = Data.challenges[0];
-            try
+            // Elly starts past the right edge, so the challenge ends on its first update.
+            Playing(Data.challenges, 0, OnlyElly(810, 300, 3), () =>
             {
-                // Elly starts past the right edge, so the challenge ends on its first update.
-                Data.challenges[0] = OnlyElly(810, 300, 3);
                 game.MainMenu(unlocked_challenges: 0);
                 game.Press(Keys.Down, Keys.Down, Keys.Enter);
                 Assert.IsType<ChallengeModeScreen>(game.Top);
@@ -95,11 +110,7 @@ namespace MindBender.Tests
                 SavedData saved = new SavedData();
                 saved.Load(Constants.SAVE_FILE_PATH);
                 Assert.Equal(1, saved.UnlockedChallenges);
-            }
-            finally
-            {
-                Data.challenges[0] = first;
-            }
+            });
         }
 
         [Fact]
@@ -157,11 +168,9 @@ namespace MindBender.Tests
         [Fact]
         public void DeathShowsGameOverAndRestartLevelPlaysItAgain()
         {
-            Level first = Data.levels[1];
-            try
+            // Power stage -2 gives Elly no health at all.
+            Playing(Data.levels, 1, OnlyElly(400, 300, -2), () =>
             {
-                // Power stage -2 gives Elly no health at all.
-                Data.levels[1] = OnlyElly(400, 300, -2);
                 game.MainMenu(unlocked_levels: 1);
                 game.Screens.AddScreen(new GameplayScreen(1, false));
                 game.RunUntil<GameOverScreen>();
@@ -170,20 +179,14 @@ namespace MindBender.Tests
                 game.RunUntil<LoadingScreen>();
                 game.RunUntil<GameplayScreen>();
                 Assert.DoesNotContain(game.Screens.GetScreens(), s => s is GameOverScreen);
-            }
-            finally
-            {
-                Data.levels[1] = first;
-            }
+            });
         }
 
         [Fact]
         public void FinishingALevelUnlocksAndSavesTheNextAndShowsItsIntro()
         {
-            Level first = Data.levels[3];
-            try
+            Playing(Data.levels, 3, OnlyElly(810, 300, 0), () =>
             {
-                Data.levels[3] = OnlyElly(810, 300, 0);
                 game.MainMenu(unlocked_levels: 3);
                 game.Screens.AddScreen(new GameplayScreen(3, false));
                 game.RunUntil<LevelIntroScreen>();
@@ -191,20 +194,14 @@ namespace MindBender.Tests
                 SavedData saved = new SavedData();
                 saved.Load(Constants.SAVE_FILE_PATH);
                 Assert.Equal(4, saved.UnlockedLevels);
-            }
-            finally
-            {
-                Data.levels[3] = first;
-            }
+            });
         }
 
         [Fact]
         public void TheLastLevelEndsInTheCreditsAndEnterReturnsToTheMainMenu()
         {
-            Level last = Data.levels[25];
-            try
+            Playing(Data.levels, 25, OnlyElly(810, 300, 3), () =>
             {
-                Data.levels[25] = OnlyElly(810, 300, 3);
                 game.MainMenu(unlocked_levels: 24);
                 game.Screens.AddScreen(new GameplayScreen(25, false));
                 game.RunUntil<CreditsScreen>();
@@ -214,23 +211,16 @@ namespace MindBender.Tests
                 game.Press(Keys.Enter);
                 game.Run(30, 0.1);
                 game.RunUntil<MainMenuScreen>();
-            }
-            finally
-            {
-                Data.levels[25] = last;
-            }
+            });
         }
 
         [Fact]
         public void ATriggerOpensTheDialogOnlyWithDialogOnAndEnterAdvancesIt()
         {
-            Level first = Data.levels[2];
-            try
+            Level level = OnlyElly(400, 300, 0);
+            LevelReader.AddToLevel(GameObjectContent.DIALOGUE_TRIGGER, level, new Vector2(400, 300), 0, 0);
+            Playing(Data.levels, 2, level, () =>
             {
-                Level level = OnlyElly(400, 300, 0);
-                LevelReader.AddToLevel(GameObjectContent.DIALOGUE_TRIGGER, level, new Vector2(400, 300), 0, 0);
-                Data.levels[2] = level;
-
                 game.MainMenu(unlocked_levels: 2, dialog_status: 1);
                 game.Screens.AddScreen(new GameplayScreen(2, false));
                 game.Run(80);
@@ -253,11 +243,7 @@ namespace MindBender.Tests
                 Assert.InRange(presses, 2, 19);
                 game.Run(40);
                 Assert.IsType<GameplayScreen>(game.Top);
-            }
-            finally
-            {
-                Data.levels[2] = first;
-            }
+            });
         }
     }
 }

@@ -85,7 +85,7 @@ namespace Box2DX.Dynamics
             }
         }
 
-        public bool IsStatic()
+        internal bool IsStatic()
         {
             return inv_mass == 0;
         }
@@ -100,7 +100,7 @@ namespace Box2DX.Dynamics
             return GetWorldPoint(local_center);
         }
 
-        public Vec2 GetWorldPoint(Vec2 local_point)
+        internal Vec2 GetWorldPoint(Vec2 local_point)
         {
             return position + Vec2.Rotate(local_point, angle);
         }

@@ -25,12 +25,12 @@ namespace Box2DX.Collision
         public ushort MaskBits;
         public short GroupIndex;
 
-        public static FilterData Default
+        internal static FilterData Default
         {
             get { return new FilterData { CategoryBits = 1, MaskBits = 0xFFFF, GroupIndex = 0 }; }
         }
 
-        public static bool ShouldCollide(FilterData a, FilterData b)
+        internal static bool ShouldCollide(FilterData a, FilterData b)
         {
             if (a.GroupIndex == b.GroupIndex && a.GroupIndex != 0)
                 return a.GroupIndex > 0;
@@ -55,7 +55,7 @@ namespace Box2DX.Collision
 
     public class PolygonDef : ShapeDef
     {
-        public const int MAX_VERTICES = 8;
+        internal const int MAX_VERTICES = 8;
         public int VertexCount;
         public Vec2[] Vertices = new Vec2[MAX_VERTICES];
 

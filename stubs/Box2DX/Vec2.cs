@@ -50,7 +50,7 @@ namespace Box2DX.Common
         /// <summary>
         /// The z part of the 3-D cross product of a and b.
         /// </summary>
-        public static float Cross(Vec2 a, Vec2 b)
+        internal static float Cross(Vec2 a, Vec2 b)
         {
             return a.X * b.Y - a.Y * b.X;
         }
@@ -63,7 +63,7 @@ namespace Box2DX.Common
         /// <summary>
         /// Turns v by angle radians.
         /// </summary>
-        public static Vec2 Rotate(Vec2 v, float angle)
+        internal static Vec2 Rotate(Vec2 v, float angle)
         {
             float cos = (float)System.Math.Cos(angle);
             float sin = (float)System.Math.Sin(angle);
