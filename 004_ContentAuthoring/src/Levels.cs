@@ -299,7 +299,9 @@ namespace ContentAuthoring
                     b.Border(14).Large(CANNON, 10, 1, 0, DOWN).Large(CANNON, 18, 27, 0, UP).Large(CANNON, 26, 1, 0, DOWN).Large(WOOD_CRATE, 30, 22);
                     break;
                 case 24:
-                    b.Border(14).Boss(GameObjectContent.FINAL_BOSS_FORM_2, 28, 8).Large(WOOD_CRATE, 12, 5).Large(WOOD_CRATE, 12, 22).Large(BARREL, 20, 20);
+                    // The boss's death opens every gate, here the one before the way out.
+                    b.Border(14).Wall(36, 1, 36, 13).Upright(GATE, 36, 14, 9).Wall(36, 16, 36, 28);
+                    b.Boss(GameObjectContent.FINAL_BOSS_FORM_2, 28, 8).Large(WOOD_CRATE, 12, 5).Large(WOOD_CRATE, 12, 22).Large(BARREL, 20, 20);
                     break;
                 default:
                     b.Border().Boss(LevelBuilder.FINAL_BOSS, 30, 14).Trigger(9, 16, 13).Large(WOOD_CRATE, 12, 5).Large(WOOD_CRATE, 12, 23).Large(BARREL, 22, 5).Large(BARREL, 22, 22);
