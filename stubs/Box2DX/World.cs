@@ -60,16 +60,18 @@ namespace Box2DX.Dynamics
         private const float LINEAR_SLOP = 0.5f;
         private const float RESTITUTION_THRESHOLD = 1f;
 
-        private AABB bounds;
         private Vec2 gravity;
         private List<Body> bodies = new List<Body>();
         private List<Controller> controllers = new List<Controller>();
         private ContactListener listener = new ContactListener();
         private Dictionary<(Shape, Shape), Contact> contacts = new Dictionary<(Shape, Shape), Contact>();
 
+        /// <summary>
+        /// Bodies are stepped wherever they go, and never sleep: the bounds and do_sleep are taken
+        /// and not used.
+        /// </summary>
         public World(AABB world_aabb, Vec2 gravity, bool do_sleep)
         {
-            bounds = world_aabb;
             this.gravity = gravity;
         }
 
@@ -217,7 +219,7 @@ namespace Box2DX.Dynamics
                     Vec2 normal, point;
                     float depth;
                     if (Shape.Collide(a.shape, b.shape, out normal, out depth, out point))
-                        touching[(a.shape, b.shape)] = new Contact(a.shape, b.shape, normal, depth, point);
+                        touching[(a.shape, b.shape)] = new Contact(a.shape, b.shape, normal, point);
                 }
             }
             return touching;
@@ -234,15 +236,13 @@ namespace Box2DX.Dynamics.Contacts
     {
         internal Shape shape1, shape2;
         private Vec2 normal, point;
-        private float depth;
         private float normal_mass, tangent_mass, velocity_bias, normal_impulse, tangent_impulse;
 
-        internal Contact(Shape shape1, Shape shape2, Vec2 normal, float depth, Vec2 point)
+        internal Contact(Shape shape1, Shape shape2, Vec2 normal, Vec2 point)
         {
             this.shape1 = shape1;
             this.shape2 = shape2;
             this.normal = normal;
-            this.depth = depth;
             this.point = point;
         }
 
