@@ -30,6 +30,16 @@ namespace MindBender.Tests
         }
 
         /// <summary>
+        /// The progress as Savedata.sd holds it.
+        /// </summary>
+        private static SavedData Saved()
+        {
+            SavedData saved = new SavedData();
+            saved.Load(Constants.SAVE_FILE_PATH);
+            return saved;
+        }
+
+        /// <summary>
         /// Plays with the program's level at index replaced by the given one, then puts it back.
         /// </summary>
         private static void Playing(System.Collections.Generic.List<Level> levels, int index, Level level, System.Action play)
@@ -107,9 +117,7 @@ namespace MindBender.Tests
                 game.RunUntil<GameplayScreen>();
                 game.RunUntil<ChallengeModeScreen>();
                 Assert.Equal(1, Data.saved_data.UnlockedChallenges);
-                SavedData saved = new SavedData();
-                saved.Load(Constants.SAVE_FILE_PATH);
-                Assert.Equal(1, saved.UnlockedChallenges);
+                Assert.Equal(1, Saved().UnlockedChallenges);
             });
         }
 
@@ -125,8 +133,7 @@ namespace MindBender.Tests
             game.Run(40);
             Assert.IsType<MainMenuScreen>(game.Top);
 
-            SavedData saved = new SavedData();
-            saved.Load(Constants.SAVE_FILE_PATH);
+            SavedData saved = Saved();
             Assert.Equal(Constants.DIFFICULTY_HARD, saved.Difficulty);
             Assert.Equal(1, saved.DialogStatus);
             Assert.Equal(4, saved.UnlockedLevels);
@@ -136,11 +143,9 @@ namespace MindBender.Tests
             game.Press(Keys.Enter);
             game.Run(40);
             game.Press(Keys.Enter, Keys.Down, Keys.Down, Keys.Enter);
-            saved.Load(Constants.SAVE_FILE_PATH);
-            Assert.Equal(0, saved.UnlockedLevels);
+            Assert.Equal(0, Saved().UnlockedLevels);
             game.Press(Keys.Down, Keys.Enter);
-            saved.Load(Constants.SAVE_FILE_PATH);
-            Assert.Equal(Constants.DIFFICULTY_EASY, saved.Difficulty);
+            Assert.Equal(Constants.DIFFICULTY_EASY, Saved().Difficulty);
         }
 
         [Fact]
@@ -191,9 +196,7 @@ namespace MindBender.Tests
                 game.Screens.AddScreen(new GameplayScreen(3, false));
                 game.RunUntil<LevelIntroScreen>();
                 Assert.Equal(4, Data.saved_data.UnlockedLevels);
-                SavedData saved = new SavedData();
-                saved.Load(Constants.SAVE_FILE_PATH);
-                Assert.Equal(4, saved.UnlockedLevels);
+                Assert.Equal(4, Saved().UnlockedLevels);
             });
         }
 
