@@ -240,22 +240,22 @@ namespace MindBender
         }
 
         /// <summary>
-        /// Uses y-up angles, with UP at 90. NONE falls back to the same angle as DOWN, and
-        /// any other value throws.
+        /// Uses screen angles, y down, with DOWN at 90 and UP at 270. NONE falls back to the same angle
+        /// as DOWN, and any other value throws.
         /// </summary>
         public static float DirectionToDegrees(int dir)
         {
             switch (dir)
             {
                 case Constants.RIGHT: return 0;
-                case Constants.UP_RIGHT: return 45;
-                case Constants.UP: return 90;
-                case Constants.UP_LEFT: return 135;
+                case Constants.UP_RIGHT: return 315;
+                case Constants.UP: return 270;
+                case Constants.UP_LEFT: return 225;
                 case Constants.LEFT: return 180;
-                case Constants.DOWN_LEFT: return 225;
-                case Constants.DOWN: return 270;
-                case Constants.DOWN_RIGHT: return 315;
-                case Constants.NONE: return 270;
+                case Constants.DOWN_LEFT: return 135;
+                case Constants.DOWN: return 90;
+                case Constants.DOWN_RIGHT: return 45;
+                case Constants.NONE: return 90;
                 default: throw new ArgumentException();
             }
         }
