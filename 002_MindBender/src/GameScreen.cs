@@ -11,15 +11,15 @@ namespace MindBender
     {
         #region Fields
 
-        private ScreenManager screen_manager;
-        private ScreenState screen_state = ScreenState.TransitionOn;
-        private TimeSpan transition_on_time = TimeSpan.Zero;
-        private TimeSpan transition_off_time = TimeSpan.Zero;
+        private ScreenManager screenManager;
+        private ScreenState screenState = ScreenState.TransitionOn;
+        private TimeSpan transitionOnTime = TimeSpan.Zero;
+        private TimeSpan transitionOffTime = TimeSpan.Zero;
         // 1 is fully off, 0 fully on.
-        private float transition_position = 1;
-        private bool is_popup;
-        private bool is_exiting;
-        private bool other_screen_has_focus;
+        private float transitionPosition = 1;
+        private bool isPopup;
+        private bool isExiting;
+        private bool otherScreenHasFocus;
 
         #endregion
 
@@ -27,13 +27,13 @@ namespace MindBender
 
         public ScreenManager ScreenManager
         {
-            get { return screen_manager; }
-            internal set { screen_manager = value; }
+            get { return screenManager; }
+            internal set { screenManager = value; }
         }
 
         public ScreenState ScreenState
         {
-            get { return screen_state; }
+            get { return screenState; }
         }
 
         /// <summary>
@@ -41,25 +41,25 @@ namespace MindBender
         /// </summary>
         public bool IsExiting
         {
-            get { return is_exiting; }
-            internal set { is_exiting = value; }
+            get { return isExiting; }
+            internal set { isExiting = value; }
         }
 
         public TimeSpan TransitionOnTime
         {
-            get { return transition_on_time; }
-            protected set { transition_on_time = value; }
+            get { return transitionOnTime; }
+            protected set { transitionOnTime = value; }
         }
 
         public TimeSpan TransitionOffTime
         {
-            get { return transition_off_time; }
-            protected set { transition_off_time = value; }
+            get { return transitionOffTime; }
+            protected set { transitionOffTime = value; }
         }
 
         public float TransitionPosition
         {
-            get { return transition_position; }
+            get { return transitionPosition; }
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace MindBender
         /// </summary>
         public byte TransitionAlpha
         {
-            get { return (byte)(255 - transition_position * 255); }
+            get { return (byte)(255 - transitionPosition * 255); }
         }
 
         /// <summary>
@@ -75,8 +75,8 @@ namespace MindBender
         /// </summary>
         public bool IsPopup
         {
-            get { return is_popup; }
-            protected set { is_popup = value; }
+            get { return isPopup; }
+            protected set { isPopup = value; }
         }
 
         /// <summary>
@@ -86,8 +86,8 @@ namespace MindBender
         {
             get
             {
-                return !other_screen_has_focus &&
-                       (screen_state == ScreenState.TransitionOn || screen_state == ScreenState.Active);
+                return !otherScreenHasFocus &&
+                       (screenState == ScreenState.TransitionOn || screenState == ScreenState.Active);
             }
         }
 
@@ -112,21 +112,21 @@ namespace MindBender
         /// </summary>
         public virtual void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            other_screen_has_focus = otherScreenHasFocus;
+            this.otherScreenHasFocus = otherScreenHasFocus;
 
-            if (is_exiting)
+            if (isExiting)
             {
-                screen_state = ScreenState.TransitionOff;
-                if (!UpdateTransition(gameTime, transition_off_time, 1))
+                screenState = ScreenState.TransitionOff;
+                if (!UpdateTransition(gameTime, transitionOffTime, 1))
                     ScreenManager.RemoveScreen(this);
             }
             else if (coveredByOtherScreen)
             {
-                screen_state = UpdateTransition(gameTime, transition_off_time, 1) ? ScreenState.TransitionOff : ScreenState.Hidden;
+                screenState = UpdateTransition(gameTime, transitionOffTime, 1) ? ScreenState.TransitionOff : ScreenState.Hidden;
             }
             else
             {
-                screen_state = UpdateTransition(gameTime, transition_on_time, -1) ? ScreenState.TransitionOn : ScreenState.Active;
+                screenState = UpdateTransition(gameTime, transitionOnTime, -1) ? ScreenState.TransitionOn : ScreenState.Active;
             }
         }
 
@@ -136,11 +136,11 @@ namespace MindBender
         private bool UpdateTransition(GameTime gameTime, TimeSpan time, int direction)
         {
             float delta = (time == TimeSpan.Zero) ? 1 : (float)(gameTime.ElapsedGameTime.TotalMilliseconds / time.TotalMilliseconds);
-            transition_position += delta * direction;
+            transitionPosition += delta * direction;
 
-            if ((direction < 0 && transition_position <= 0) || (direction > 0 && transition_position >= 1))
+            if ((direction < 0 && transitionPosition <= 0) || (direction > 0 && transitionPosition >= 1))
             {
-                transition_position = MathHelper.Clamp(transition_position, 0, 1);
+                transitionPosition = MathHelper.Clamp(transitionPosition, 0, 1);
                 return false;
             }
             return true;
@@ -169,7 +169,7 @@ namespace MindBender
             if (TransitionOffTime == TimeSpan.Zero)
                 ScreenManager.RemoveScreen(this);
             else
-                is_exiting = true;
+                isExiting = true;
         }
 
         #endregion

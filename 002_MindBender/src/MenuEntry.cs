@@ -14,7 +14,7 @@ namespace MindBender
 
         private string text;
         // Grows to 1 while the entry is selected and fades back to 0 after.
-        private float selection_fade;
+        private float selectionFade;
 
         public event EventHandler<EventArgs> Selected;
 
@@ -57,8 +57,8 @@ namespace MindBender
 
         public virtual void Update(MenuScreen screen, bool isSelected, GameTime gameTime)
         {
-            float fade_speed = (float)gameTime.ElapsedGameTime.TotalSeconds * 4;
-            selection_fade = isSelected ? Math.Min(selection_fade + fade_speed, 1) : Math.Max(selection_fade - fade_speed, 0);
+            float fadeSpeed = (float)gameTime.ElapsedGameTime.TotalSeconds * 4;
+            selectionFade = isSelected ? Math.Min(selectionFade + fadeSpeed, 1) : Math.Max(selectionFade - fadeSpeed, 0);
         }
 
         /// <summary>
@@ -72,16 +72,16 @@ namespace MindBender
 
             double time = gameTime.TotalGameTime.TotalSeconds;
             float pulsate = (float)Math.Sin(time * 6) + 1;
-            float scale = 1 + pulsate * 0.05f * selection_fade;
+            float scale = 1 + pulsate * 0.05f * selectionFade;
 
-            SpriteFont font = screen.ScreenManager.TitleFont;
+            SpriteFont font = screen.ScreenManager.EntryFont;
             Vector2 origin = new Vector2(0, font.LineSpacing / 2);
             screen.ScreenManager.SpriteBatch.DrawString(font, text, position, color, 0, origin, scale, SpriteEffects.None, 0);
         }
 
         public virtual int GetHeight(MenuScreen screen)
         {
-            return screen.ScreenManager.TitleFont.LineSpacing;
+            return screen.ScreenManager.EntryFont.LineSpacing;
         }
 
         #endregion
