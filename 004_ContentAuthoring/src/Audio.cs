@@ -39,7 +39,8 @@ namespace ContentAuthoring
         /// </summary>
         private static byte[] Engine()
         {
-            const uint HEADER = 77, CATEGORY_NAMES = HEADER + 9;
+            const uint HEADER = 77;
+            const uint CATEGORY_NAMES = HEADER + 9;
             MemoryStream stream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(stream);
             writer.Write(Encoding.ASCII.GetBytes("XGSF"));
@@ -86,7 +87,9 @@ namespace ContentAuthoring
             MUSIC_CUES.CopyTo(cues, ONE_SHOT_CUES.Length);
             byte[] names = Encoding.UTF8.GetBytes(string.Join("\0", cues) + "\0");
 
-            const uint HEADER = 74, WAVE_BANK_NAMES = HEADER, CUE_NAMES = WAVE_BANK_NAMES + 64;
+            const uint HEADER = 74;
+            const uint WAVE_BANK_NAMES = HEADER;
+            const uint CUE_NAMES = WAVE_BANK_NAMES + 64;
             uint simple_cues = CUE_NAMES + (uint)names.Length;
             uint sounds = simple_cues + 5 * (uint)cues.Length;
             // A sound is 10 bytes, its clip 9 and the clip's event list 17.
@@ -161,7 +164,12 @@ namespace ContentAuthoring
         /// </summary>
         private static byte[] WaveBank(byte[] wave)
         {
-            const int HEADER = 52, BANK_DATA = HEADER, BANK_DATA_SIZE = 84, ENTRIES = BANK_DATA + BANK_DATA_SIZE, ENTRY_SIZE = 24, WAVES = ENTRIES + ENTRY_SIZE;
+            const int HEADER = 52;
+            const int BANK_DATA = HEADER;
+            const int BANK_DATA_SIZE = 84;
+            const int ENTRIES = BANK_DATA + BANK_DATA_SIZE;
+            const int ENTRY_SIZE = 24;
+            const int WAVES = ENTRIES + ENTRY_SIZE;
             // Codec PCM (0), channels, rate, block alignment and 16 bits, packed as 2-3-18-8-1 bits.
             int format = (1 << 2) | (SAMPLE_RATE << 5) | (2 << 23) | (1 << 31);
 

@@ -94,10 +94,5 @@ namespace Box2DX.Common
         {
             return new Vec2(a.X * s, a.Y * s);
         }
-
-        public override string ToString()
-        {
-            return "(" + X + ", " + Y + ")";
-        }
     }
 }

@@ -1,0 +1,7 @@
+namespace MindBender
+{
+    public enum ChallengeLevels
+    {
+        NUMBER_OF_CHALLENGE_LEVELS = 6,
+    }
+}
