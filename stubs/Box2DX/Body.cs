@@ -10,7 +10,6 @@ namespace Box2DX.Dynamics
     public class BodyDef
     {
         public Vec2 Position;
-        public float Angle;
         public float LinearDamping;
         public float AngularDamping;
         public bool FixedRotation;
@@ -27,6 +26,8 @@ namespace Box2DX.Dynamics
         internal float angle;
         internal Vec2 local_center;
         internal Vec2 linear_velocity;
+        // The velocity before the step's forces, which is what a contact bounces back.
+        internal Vec2 step_start_velocity;
         internal float angular_velocity;
         internal Vec2 force;
         internal float torque;
@@ -40,7 +41,6 @@ namespace Box2DX.Dynamics
         {
             this.world = world;
             position = def.Position;
-            angle = def.Angle;
             linear_damping = def.LinearDamping;
             angular_damping = def.AngularDamping;
             fixed_rotation = def.FixedRotation;

@@ -17,24 +17,17 @@ namespace Box2DX.Collision
 
     /// <summary>
     /// Decides which shapes may touch: a shared non-zero group collides only when it is positive,
-    /// otherwise category and mask bits decide.
+    /// any other pair collides.
     /// </summary>
     public struct FilterData
     {
-        public ushort CategoryBits;
-        public ushort MaskBits;
         public short GroupIndex;
-
-        internal static FilterData Default
-        {
-            get { return new FilterData { CategoryBits = 1, MaskBits = 0xFFFF, GroupIndex = 0 }; }
-        }
 
         internal static bool ShouldCollide(FilterData a, FilterData b)
         {
             if (a.GroupIndex == b.GroupIndex && a.GroupIndex != 0)
                 return a.GroupIndex > 0;
-            return (a.MaskBits & b.CategoryBits) != 0 && (a.CategoryBits & b.MaskBits) != 0;
+            return true;
         }
     }
 
@@ -44,7 +37,7 @@ namespace Box2DX.Collision
         public float Friction = 0.2f;
         public float Restitution;
         public bool IsSensor;
-        public FilterData Filter = FilterData.Default;
+        public FilterData Filter;
     }
 
     public class CircleDef : ShapeDef
@@ -221,19 +214,35 @@ namespace Box2DX.Collision
                 }
             }
             depth = -best;
-            // The contact point is the middle of the incident vertices that reach past the face.
-            Vec2 face_point = reference[reference_face];
+            // The incident edge is the face of the other polygon that most opposes the normal.
+            int incident_face = 0;
+            for (int i = 1; i < incident.Length; i++)
+                if (Vec2.Dot(FaceNormal(incident, i), normal) < Vec2.Dot(FaceNormal(incident, incident_face), normal))
+                    incident_face = i;
+            // Clip it to the reference face's span; the contact point is the middle of the clipped
+            // ends that reach past the face.
+            Vec2 face_start = reference[reference_face];
+            Vec2 tangent = reference[(reference_face + 1) % reference.Length] - face_start;
+            float face_length = tangent.Normalize();
+            Vec2 e1 = incident[incident_face], e2 = incident[(incident_face + 1) % incident.Length];
+            float t1 = Vec2.Dot(e1 - face_start, tangent), t2 = Vec2.Dot(e2 - face_start, tangent);
+            Vec2 c1 = e1, c2 = e2;
+            if (t1 != t2)
+            {
+                c1 = e1 + (e2 - e1) * System.Math.Clamp((System.Math.Clamp(t1, 0, face_length) - t1) / (t2 - t1), 0f, 1f);
+                c2 = e1 + (e2 - e1) * System.Math.Clamp((System.Math.Clamp(t2, 0, face_length) - t1) / (t2 - t1), 0f, 1f);
+            }
             Vec2 sum = new Vec2(0, 0);
             int count = 0;
-            foreach (Vec2 p in incident)
+            foreach (Vec2 p in new Vec2[] { c1, c2 })
             {
-                if (Vec2.Dot(p - face_point, normal) <= 0.01f)
+                if (Vec2.Dot(p - face_start, normal) <= 0.01f)
                 {
                     sum = sum + p;
                     count++;
                 }
             }
-            point = count > 0 ? sum * (1f / count) : face_point;
+            point = count > 0 ? sum * (1f / count) : (c1 + c2) * 0.5f;
             if (flip)
                 normal = -normal;
             return true;

@@ -9,12 +9,11 @@ using Box2DX.Dynamics.Controllers;
 
 namespace Box2DX.Dynamics
 {
+    /// <summary>
+    /// Handed to the controllers at each step; they read nothing from it.
+    /// </summary>
     public struct TimeStep
     {
-        public float Dt;
-        public float Inv_Dt;
-        public int VelocityIterations;
-        public int PositionIterations;
     }
 
     /// <summary>
@@ -56,15 +55,14 @@ namespace Box2DX.Dynamics
         /// <summary>
         /// No body moves faster than this, so fast bodies can't pass through 20-unit walls in one step.
         /// </summary>
-        public const float MAX_SPEED = 200f;
+        private const float MAX_SPEED = 200f;
         private const float LINEAR_SLOP = 0.5f;
-        private const float RESTITUTION_THRESHOLD = 1f;
 
         private Vec2 gravity;
         private List<Body> bodies = new List<Body>();
         private List<Controller> controllers = new List<Controller>();
         private ContactListener listener = new ContactListener();
-        private Dictionary<(Shape, Shape), Contact> contacts = new Dictionary<(Shape, Shape), Contact>();
+        private Dictionary<Tuple<Shape, Shape>, Contact> contacts = new Dictionary<Tuple<Shape, Shape>, Contact>();
 
         /// <summary>
         /// Bodies are stepped wherever they go, and never sleep: the bounds and do_sleep are taken
@@ -91,11 +89,11 @@ namespace Box2DX.Dynamics
                 return;
             body.destroyed = true;
             bodies.Remove(body);
-            List<(Shape, Shape)> gone = new List<(Shape, Shape)>();
-            foreach (var key in contacts.Keys)
+            List<Tuple<Shape, Shape>> gone = new List<Tuple<Shape, Shape>>();
+            foreach (Tuple<Shape, Shape> key in contacts.Keys)
                 if (key.Item1.body == body || key.Item2.body == body)
                     gone.Add(key);
-            foreach (var key in gone)
+            foreach (Tuple<Shape, Shape> key in gone)
                 contacts.Remove(key);
         }
 
@@ -120,12 +118,13 @@ namespace Box2DX.Dynamics
         /// </summary>
         public void Step(float dt, int velocity_iterations, int position_iterations)
         {
-            TimeStep step = new TimeStep { Dt = dt, Inv_Dt = dt > 0 ? 1f / dt : 0, VelocityIterations = velocity_iterations, PositionIterations = position_iterations };
+            TimeStep step = new TimeStep();
             foreach (Controller controller in controllers.ToArray())
                 controller.Step(step);
 
             foreach (Body body in bodies)
             {
+                body.step_start_velocity = body.linear_velocity;
                 if (!body.IsStatic())
                 {
                     body.linear_velocity = body.linear_velocity + dt * (gravity + body.force * body.inv_mass);
@@ -138,8 +137,8 @@ namespace Box2DX.Dynamics
                 body.torque = 0;
             }
 
-            Dictionary<(Shape, Shape), Contact> touching = FindContacts(dt);
-            foreach (var pair in touching)
+            Dictionary<Tuple<Shape, Shape>, Contact> touching = FindContacts();
+            foreach (KeyValuePair<Tuple<Shape, Shape>, Contact> pair in touching)
             {
                 bool known = contacts.ContainsKey(pair.Key);
                 ContactPoint point = pair.Value.GetPoint();
@@ -148,7 +147,7 @@ namespace Box2DX.Dynamics
                 else
                     listener.Add(point);
             }
-            foreach (var pair in contacts)
+            foreach (KeyValuePair<Tuple<Shape, Shape>, Contact> pair in contacts)
                 if (!touching.ContainsKey(pair.Key) && !pair.Key.Item1.body.destroyed && !pair.Key.Item2.body.destroyed)
                     listener.Remove(pair.Value.GetPoint());
             contacts = touching;
@@ -189,37 +188,40 @@ namespace Box2DX.Dynamics
         /// Every pair of shapes that overlap now, at least one on a moving body, that their filters
         /// let touch.
         /// </summary>
-        private Dictionary<(Shape, Shape), Contact> FindContacts(float dt)
+        private Dictionary<Tuple<Shape, Shape>, Contact> FindContacts()
         {
-            List<(Shape shape, Vec2 center, float radius)> bounds_list = new List<(Shape, Vec2, float)>();
+            List<Shape> shapes = new List<Shape>();
+            List<Vec2> centers = new List<Vec2>();
+            List<float> radii = new List<float>();
             foreach (Body body in bodies)
             {
                 foreach (Shape shape in body.shapes)
                 {
                     Vec2 local_center;
-                    float radius = shape.BoundingRadius(out local_center);
-                    bounds_list.Add((shape, body.GetWorldPoint(local_center), radius));
+                    radii.Add(shape.BoundingRadius(out local_center));
+                    centers.Add(body.GetWorldPoint(local_center));
+                    shapes.Add(shape);
                 }
             }
 
-            Dictionary<(Shape, Shape), Contact> touching = new Dictionary<(Shape, Shape), Contact>();
-            for (int i = 0; i < bounds_list.Count; i++)
+            Dictionary<Tuple<Shape, Shape>, Contact> touching = new Dictionary<Tuple<Shape, Shape>, Contact>();
+            for (int i = 0; i < shapes.Count; i++)
             {
-                var a = bounds_list[i];
-                for (int j = i + 1; j < bounds_list.Count; j++)
+                Shape a = shapes[i];
+                for (int j = i + 1; j < shapes.Count; j++)
                 {
-                    var b = bounds_list[j];
-                    if (a.shape.body == b.shape.body || (a.shape.body.IsStatic() && b.shape.body.IsStatic()))
+                    Shape b = shapes[j];
+                    if (a.body == b.body || (a.body.IsStatic() && b.body.IsStatic()))
                         continue;
-                    float reach = a.radius + b.radius;
-                    if ((a.center - b.center).LengthSquared() > reach * reach)
+                    float reach = radii[i] + radii[j];
+                    if ((centers[i] - centers[j]).LengthSquared() > reach * reach)
                         continue;
-                    if (!FilterData.ShouldCollide(a.shape.filter, b.shape.filter))
+                    if (!FilterData.ShouldCollide(a.filter, b.filter))
                         continue;
                     Vec2 normal, point;
                     float depth;
-                    if (Shape.Collide(a.shape, b.shape, out normal, out depth, out point))
-                        touching[(a.shape, b.shape)] = new Contact(a.shape, b.shape, normal, point);
+                    if (Shape.Collide(a, b, out normal, out depth, out point))
+                        touching[Tuple.Create(a, b)] = new Contact(a, b, normal, point);
                 }
             }
             return touching;
@@ -272,7 +274,8 @@ namespace Box2DX.Dynamics.Contacts
             normal_mass = EffectiveMass(normal);
             tangent_mass = EffectiveMass(new Vec2(-normal.Y, normal.X));
             float restitution = System.Math.Max(shape1.restitution, shape2.restitution);
-            float closing = Vec2.Dot(shape2.body.GetVelocityAt(point) - shape1.body.GetVelocityAt(point), normal);
+            // A body that rested before the step's forces pressed it in does not bounce.
+            float closing = Vec2.Dot(shape2.body.step_start_velocity - shape1.body.step_start_velocity, normal);
             velocity_bias = closing < -1f ? -restitution * closing : 0;
             normal_impulse = 0;
             tangent_impulse = 0;
