@@ -1,7 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Box2DX.Common;
 using ContentLibrary;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace MindBender.Tests
@@ -34,6 +37,38 @@ namespace MindBender.Tests
         private static T Find<T>(Level level) where T : GameObject
         {
             return level.GameObjects.OfType<T>().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Plays at the given difficulty, whose enemy values the saved data applies as it saves.
+        /// </summary>
+        private static void PlayAt(int difficulty)
+        {
+            Data.saved_data.Difficulty = difficulty;
+            Data.saved_data.Save(System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName()));
+        }
+
+        /// <summary>
+        /// Holds the given keys down for the game's next readings of the keyboard, through
+        /// MonoGame's internal setter of the pressed keys.
+        /// </summary>
+        private static void Hold(params Keys[] keys)
+        {
+            typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { keys.ToList() });
+        }
+
+        /// <summary>
+        /// The arrow keys that walk Elly toward a point.
+        /// </summary>
+        private static Keys[] Toward(Level level, Vec2 point)
+        {
+            Vec2 way = point - level.Cursor.Body.GetPosition();
+            List<Keys> keys = new List<Keys>();
+            if (System.Math.Abs(way.X) > 4)
+                keys.Add(way.X > 0 ? CursorController.CONTROL_RIGHT : CursorController.CONTROL_LEFT);
+            if (System.Math.Abs(way.Y) > 4)
+                keys.Add(way.Y > 0 ? CursorController.CONTROL_DOWN : CursorController.CONTROL_UP);
+            return keys.ToArray();
         }
 
         private static void Run(Level level, int updates)
@@ -162,12 +197,31 @@ namespace MindBender.Tests
         [Fact]
         public void ALaserBeamKillsTheFirstGuardInItsPath()
         {
+            PlayAt(Constants.DIFFICULTY_NORMAL);
             Level level = Build((GameObjectContent.LASER_TRAP, 100, 300, 0, Constants.RIGHT), (GameObjectContent.DEFAULT_ENEMY, 300, 300, -1, Constants.DOWN),
                 (GameObjectContent.DEFAULT_ENEMY, 600, 300, -1, Constants.DOWN));
             DefaultEnemy[] guards = level.GameObjects.OfType<DefaultEnemy>().ToArray();
             Run(level, 150);
             Assert.DoesNotContain(guards[0], level.GameObjects);
             Assert.Contains(guards[1], level.GameObjects);
+        }
+
+        [Fact]
+        public void AGuardThatStartsDownPatrolsToTheWallBelowAndBackUp()
+        {
+            PlayAt(Constants.DIFFICULTY_NORMAL);
+            // Elly, in the top left corner, stays hidden behind the wall above the guard.
+            Level level = Build((GameObjectContent.DEFAULT_ENEMY, 50, 210, -1, Constants.DOWN), (GameObjectContent.METAL_BLOCK, 30, 110, 0, 0),
+                (GameObjectContent.METAL_BLOCK, 50, 110, 0, 0), (GameObjectContent.METAL_BLOCK, 70, 110, 0, 0), (GameObjectContent.METAL_BLOCK, 50, 310, 0, 0));
+            DefaultEnemy guard = Find<DefaultEnemy>(level);
+            // It turns in the rows beside the walls: up from row 14, down from row 6.
+            for (int i = 0; i < 600 && guard.Body.GetPosition().Y < 280; i++)
+                level.Update();
+            Assert.True(guard.Body.GetPosition().Y >= 280);
+            for (int i = 0; i < 600 && guard.Body.GetPosition().Y >= 140; i++)
+                level.Update();
+            Assert.True(guard.Body.GetPosition().Y < 140);
+            Assert.InRange(guard.Body.GetPosition().X, 40, 60);
         }
 
         [Fact]
@@ -180,24 +234,31 @@ namespace MindBender.Tests
         }
 
         [Fact]
-        public void TheFirstBossLeavesASoulThatEndsTheLevel()
+        public void PushingTheLevelsObjectsIntoTheFirstBossBeatsItAndItsSoulEndsTheLevel()
         {
+            PlayAt(Constants.DIFFICULTY_NORMAL);
             Level level = Data.levels[6].Copy();
             Boss1 boss = Find<Boss1>(level);
-            Assert.NotNull(boss);
-            for (int i = 0; i < 100 && level.GameObjects.Contains(boss); i++)
+            // Each object rests against a wall between it and the boss; Elly stands beside it and
+            // pushes it past the wall's end, from where the boss's vortex pulls it in.
+            foreach (PhysicsObject thing in level.GameObjects.Where(o => o is WoodCrate || o is ExplosiveBarrel).ToArray())
             {
-                boss.ApplyDamage(10);
-                level.Update();
+                Vec2 side = thing.Body.GetPosition() - boss.Body.GetPosition();
+                side.Normalize();
+                for (int i = 0; i < 600 && level.GameObjects.Contains(thing); i++)
+                {
+                    Vec2 spot = thing.Body.GetPosition() + 60 * new Vec2(side.Y, -side.X);
+                    Hold((spot - level.Cursor.Body.GetPosition()).Length() > 15 ? Toward(level, spot) : new[] { CursorController.CONTROL_PUSH });
+                    level.Update();
+                }
             }
-            Soul soul = Find<Soul>(level) ?? level.InsertionQueue.OfType<Soul>().Single();
+            Assert.DoesNotContain(boss, level.GameObjects);
             for (int i = 0; i < 1000 && !level.LevelIsDone; i++)
             {
-                Vec2 toward = soul.Body.GetPosition() - level.Cursor.Body.GetPosition();
-                toward.Normalize();
-                level.Cursor.Body.ApplyForce(toward * CursorController.CURSOR_MOVEMENT_FORCE, level.Cursor.Body.GetWorldCenter());
+                Hold(Toward(level, ((PhysicsObject)Find<Soul>(level) ?? level.Cursor).Body.GetPosition()));
                 level.Update();
             }
+            Hold();
             Assert.True(level.LevelIsDone);
         }
 

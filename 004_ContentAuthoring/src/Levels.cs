@@ -11,15 +11,24 @@ namespace ContentAuthoring
     /// </summary>
     class LevelBuilder
     {
-        public const int COLUMNS = 40, ROWS = 30, CELL = 20;
+        public const int COLUMNS = 40;
+        public const int ROWS = 30;
+        public const int CELL = 20;
         // Directions as the game numbers them.
-        public const int RIGHT = 1, DOWN = 2, LEFT = 3, UP = 4;
+        public const int RIGHT = 1;
+        public const int DOWN = 2;
+        public const int LEFT = 3;
+        public const int UP = 4;
         // Association of a default enemy that patrols instead of starting to attack.
         public const int PATROL = -1;
         // Wood crate associations: what it drops when it breaks.
-        public const int NOTHING = 0, HEALTH = 1, POISON = 2, VORTEX = 11;
+        public const int NOTHING = 0;
+        public const int HEALTH = 1;
+        public const int POISON = 2;
+        public const int VORTEX = 11;
         // Type codes of the bosses that GameObjectContent has no name for.
-        public const int BOSS_1 = 23, FINAL_BOSS = 24;
+        public const int BOSS_1 = 23;
+        public const int FINAL_BOSS = 24;
 
         private LevelSource source = new LevelSource();
         private bool[,] taken = new bool[COLUMNS, ROWS];
@@ -151,14 +160,27 @@ namespace ContentAuthoring
     /// </summary>
     static class Levels
     {
-        private const int METAL_BLOCK = GameObjectContent.METAL_BLOCK, WOOD_BLOCK = GameObjectContent.WOOD_BLOCK;
-        private const int METAL_CRATE = GameObjectContent.METAL_CRATE, WOOD_CRATE = GameObjectContent.WOOD_CRATE;
-        private const int BUTTON = GameObjectContent.BUTTON, GATE = GameObjectContent.GATE;
-        private const int CANNON = GameObjectContent.CANNON_TRAP, LASER = GameObjectContent.LASER_TRAP;
-        private const int BARREL = GameObjectContent.EXPLOSIVE_BARREL, BALL = GameObjectContent.ENERGY_BALL;
-        private const int ENEMY = GameObjectContent.DEFAULT_ENEMY, SUPER_ENEMY = GameObjectContent.SUPER_ENEMY, SCIENTIST = GameObjectContent.SCIENTIST;
-        private const int RIGHT = LevelBuilder.RIGHT, DOWN = LevelBuilder.DOWN, LEFT = LevelBuilder.LEFT, UP = LevelBuilder.UP;
-        private const int PATROL = LevelBuilder.PATROL, HEALTH = LevelBuilder.HEALTH, POISON = LevelBuilder.POISON, VORTEX = LevelBuilder.VORTEX;
+        private const int METAL_BLOCK = GameObjectContent.METAL_BLOCK;
+        private const int WOOD_BLOCK = GameObjectContent.WOOD_BLOCK;
+        private const int METAL_CRATE = GameObjectContent.METAL_CRATE;
+        private const int WOOD_CRATE = GameObjectContent.WOOD_CRATE;
+        private const int BUTTON = GameObjectContent.BUTTON;
+        private const int GATE = GameObjectContent.GATE;
+        private const int CANNON = GameObjectContent.CANNON_TRAP;
+        private const int LASER = GameObjectContent.LASER_TRAP;
+        private const int BARREL = GameObjectContent.EXPLOSIVE_BARREL;
+        private const int BALL = GameObjectContent.ENERGY_BALL;
+        private const int ENEMY = GameObjectContent.DEFAULT_ENEMY;
+        private const int SUPER_ENEMY = GameObjectContent.SUPER_ENEMY;
+        private const int SCIENTIST = GameObjectContent.SCIENTIST;
+        private const int RIGHT = LevelBuilder.RIGHT;
+        private const int DOWN = LevelBuilder.DOWN;
+        private const int LEFT = LevelBuilder.LEFT;
+        private const int UP = LevelBuilder.UP;
+        private const int PATROL = LevelBuilder.PATROL;
+        private const int HEALTH = LevelBuilder.HEALTH;
+        private const int POISON = LevelBuilder.POISON;
+        private const int VORTEX = LevelBuilder.VORTEX;
 
         public static void Write(string folder)
         {
@@ -227,8 +249,11 @@ namespace ContentAuthoring
                     b.Large(WOOD_CRATE, 25, 4).Large(METAL_CRATE, 30, 14).Unit(ENEMY, 10, 24, PATROL, RIGHT);
                     break;
                 case 6:
-                    b.Border().Boss(LevelBuilder.BOSS_1, 30, 14);
-                    b.Large(WOOD_CRATE, 12, 5).Large(WOOD_CRATE, 12, 23).Large(BARREL, 18, 10).Large(BARREL, 18, 18).Large(WOOD_CRATE, 22, 14);
+                    // The boss sits on its vortex, which pulls everything in; each crate and
+                    // barrel rests against a wall that shields it until Elly pushes it past the end.
+                    b.Border().Boss(LevelBuilder.BOSS_1, 20, 15);
+                    b.Large(WOOD_CRATE, 19, 2).Wall(18, 4, 21, 4).Large(WOOD_CRATE, 19, 26).Wall(18, 25, 21, 25);
+                    b.Large(BARREL, 35, 14).Wall(34, 13, 34, 16).Large(BARREL, 8, 14).Wall(10, 13, 10, 16);
                     break;
                 case 7:
                     b.Border(14).Wall(15, 1, 15, 11).Wall(15, 18, 15, 28);
@@ -246,7 +271,9 @@ namespace ContentAuthoring
                     break;
                 case 10:
                     b.Border(4).Wall(14, 1, 14, 8).Wall(14, 11, 14, 28).Upright(GATE, 14, 9, 1).Upright(BUTTON, 8, 25, 1);
-                    b.Large(WOOD_CRATE, 6, 4, HEALTH).Large(WOOD_CRATE, 24, 20, POISON).Unit(SUPER_ENEMY, 26, 10, PATROL, DOWN).Upright(BUTTON, 37, 24, 0);
+                    // The crate falls onto the button when pushed straight down; a wall keeps the
+                    // guard's patrol below the way from the gate to the opening.
+                    b.Large(WOOD_CRATE, 7, 4, HEALTH).Wall(15, 14, 33, 14).Large(WOOD_CRATE, 24, 20, POISON).Unit(SUPER_ENEMY, 26, 20, PATROL, DOWN).Upright(BUTTON, 37, 24, 0);
                     break;
                 case 11:
                     b.Border(14).Wall(20, 1, 20, 12).Wall(20, 17, 20, 28).Upright(GATE, 20, 13, 2).Upright(GATE, 20, 15, 2).Upright(BUTTON, 10, 3, 2);
@@ -302,6 +329,7 @@ namespace ContentAuthoring
                     // The boss's death opens every gate, here the one before the way out.
                     b.Border(14).Wall(36, 1, 36, 13).Upright(GATE, 36, 14, 9).Wall(36, 16, 36, 28);
                     b.Boss(GameObjectContent.FINAL_BOSS_FORM_2, 28, 8).Large(WOOD_CRATE, 12, 5).Large(WOOD_CRATE, 12, 22).Large(BARREL, 20, 20);
+                    b.Large(BARREL, 20, 2).Large(BARREL, 28, 20);
                     break;
                 default:
                     b.Border().Boss(LevelBuilder.FINAL_BOSS, 30, 14).Trigger(9, 16, 13).Large(WOOD_CRATE, 12, 5).Large(WOOD_CRATE, 12, 23).Large(BARREL, 22, 5).Large(BARREL, 22, 22);
@@ -323,7 +351,7 @@ namespace ContentAuthoring
                     b.Unit(ENEMY, 20, 6, PATROL, RIGHT).Unit(ENEMY, 20, 22, PATROL, RIGHT).Unit(ENEMY, 30, 14, PATROL, DOWN).Large(WOOD_CRATE, 10, 10);
                     break;
                 case 2:
-                    b.Unit(SUPER_ENEMY, 20, 6, PATROL, DOWN).Unit(SUPER_ENEMY, 30, 22, PATROL, DOWN).Large(BARREL, 14, 14);
+                    b.Unit(SUPER_ENEMY, 20, 6, PATROL, DOWN).Unit(SUPER_ENEMY, 30, 22, PATROL, DOWN).Large(BARREL, 14, 20);
                     break;
                 case 3:
                     b.Large(CANNON, 12, 1, 0, DOWN).Large(CANNON, 24, 27, 0, UP).Large(LASER, 32, 1, 0, DOWN).Wall(31, 10, 34, 10);
