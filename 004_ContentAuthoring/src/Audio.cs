@@ -43,12 +43,7 @@ namespace ContentAuthoring
             const uint CATEGORY_NAMES = HEADER + 9;
             MemoryStream stream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(stream);
-            writer.Write(Encoding.ASCII.GetBytes("XGSF"));
-            writer.Write((ushort)0); // tool version
-            writer.Write((ushort)42); // format version
-            writer.Write((ushort)0); // crc
-            writer.Write(0L); // last modified
-            writer.Write((byte)1); // platform
+            Header(writer, "XGSF", 42);
             writer.Write((ushort)1); // categories
             writer.Write((ushort)0); // variables
             writer.Write((ushort)0);
@@ -97,12 +92,7 @@ namespace ContentAuthoring
 
             MemoryStream stream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(stream);
-            writer.Write(Encoding.ASCII.GetBytes("SDBK"));
-            writer.Write((ushort)0); // tool version
-            writer.Write((ushort)43); // format version
-            writer.Write((ushort)0); // crc
-            writer.Write(0L); // last modified
-            writer.Write((byte)1); // platform
+            Header(writer, "SDBK", 43);
             writer.Write((ushort)cues.Length); // simple cues
             writer.Write((ushort)0); // complex cues
             writer.Write((ushort)0);
@@ -238,6 +228,19 @@ namespace ContentAuthoring
             file.Write((int)(10 + body.Length));
             file.Write(body.ToArray());
             return stream.ToArray();
+        }
+
+        /// <summary>
+        /// The start that the engine and sound bank files share: tag, versions, crc, date, platform.
+        /// </summary>
+        private static void Header(BinaryWriter writer, string tag, ushort format_version)
+        {
+            writer.Write(Encoding.ASCII.GetBytes(tag));
+            writer.Write((ushort)0); // tool version
+            writer.Write(format_version);
+            writer.Write((ushort)0); // crc
+            writer.Write(0L); // last modified
+            writer.Write((byte)1); // platform
         }
 
         private static byte[] Padded(string text, int length)
