@@ -36,6 +36,11 @@ namespace MindBender.Tests
                 Assert.Equal(expected.Association, actual.Association);
                 Assert.Equal(expected.Direction, actual.Direction);
             }
+
+            // A shorter level written over the file leaves none of the longer one's bytes.
+            level.GameObjectSources.RemoveAt(1);
+            level.WriteBinary(path);
+            Assert.Equal(4 + 20, new FileInfo(path).Length);
         }
 
         [Fact]

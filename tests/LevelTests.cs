@@ -225,12 +225,41 @@ namespace MindBender.Tests
         }
 
         [Fact]
+        public void HoldingTheVortexOrBallKeyTurnsItOnOnce()
+        {
+            Level level = new Level();
+            LevelReader.AddToLevel(GameObjectContent.OBJECT_TYPE_PLAYER, level, new Vector2(400, 300), 3, Constants.RIGHT);
+            // Each key is held for longer than Elly's 20 updates between toggles.
+            foreach (Keys key in new[] { CursorController.CONTROL_VORTEX, CursorController.CONTROL_ENERGY_BALL })
+            {
+                Hold(key);
+                Run(level, 30);
+                Hold();
+                Run(level, 1);
+            }
+            Assert.NotNull(Find<Vortex>(level));
+            Assert.NotNull(Find<Ball>(level));
+        }
+
+        [Fact]
         public void AnAlertedGuardChasesEllyAndHurtsHerByContact()
         {
             Level level = Build((GameObjectContent.DEFAULT_ENEMY, 130, 30, 0, Constants.LEFT));
             float start = level.Cursor.Hp;
             Run(level, 400);
             Assert.True(level.Cursor.Hp < start);
+
+            // A path between two blocks that touch at a corner goes round them, not through the
+            // gap that no body fits.
+            level = Build((GameObjectContent.METAL_BLOCK, 130, 110, 0, 0), (GameObjectContent.METAL_BLOCK, 110, 130, 0, 0));
+            level.LevelGrid.Update();
+            Assert.True(Path.AStar(level, level.LevelGrid.GetBlockFromIndex(5, 5), level.LevelGrid.GetBlockFromIndex(6, 6)).Count() > 1);
+
+            // A scientist caught in Boss 2's shockwave takes fright.
+            level = Build((GameObjectContent.BOSS_2, 400, 300, 0, Constants.LEFT), (GameObjectContent.SCIENTIST, 400, 400, -1, Constants.DOWN));
+            Find<Boss2>(level).PutDownCrate = true;
+            Run(level, 12);
+            Assert.True(Find<Scientist>(level).Scared);
         }
 
         [Fact]

@@ -119,6 +119,16 @@ namespace MindBender.Tests
                 Assert.Equal(1, Data.saved_data.UnlockedChallenges);
                 Assert.Equal(1, Saved().UnlockedChallenges);
             });
+
+            // A challenge's intro starts that challenge.
+            Playing(Data.challenges, 1, OnlyElly(810, 300, 3), () =>
+            {
+                game.MainMenu(unlocked_challenges: 1);
+                game.Screens.AddScreen(new LevelIntroScreen(1, true));
+                game.RunUntil<GameplayScreen>();
+                game.RunUntil<ChallengeModeScreen>();
+                Assert.Equal(2, Saved().UnlockedChallenges);
+            });
         }
 
         [Fact]

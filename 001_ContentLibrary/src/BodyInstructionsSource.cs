@@ -44,32 +44,34 @@ namespace ContentLibrary
         public void ReadBinary(string file_path)
         {
             GameDataReader reader = new GameDataReader(file_path);
-
-            // Layout is circle count, circles, polygon count, polygons, then linear damping,
-            // angular damping and fixed rotation.
-            int circle_count = reader.ReadInt32();
-            for (int i = 0; i < circle_count; i++)
+            try
             {
-                AddCircleDef(reader.ReadCircleDef());
+                // Layout is circle count, circles, polygon count, polygons, then linear damping,
+                // angular damping and fixed rotation.
+                int circle_count = reader.ReadInt32();
+                for (int i = 0; i < circle_count; i++)
+                {
+                    AddCircleDef(reader.ReadCircleDef());
+                }
+                int polygon_count = reader.ReadInt32();
+                for (int i = 0; i < polygon_count; i++)
+                {
+                    AddPolygonDef(reader.ReadPolygonDef());
+                }
+
+                linear_damping = reader.ReadSingle();
+                angular_damping = reader.ReadSingle();
+                fixed_rotation = reader.ReadBoolean();
             }
-            int polygon_count = reader.ReadInt32();
-            for (int i = 0; i < polygon_count; i++)
+            finally
             {
-                AddPolygonDef(reader.ReadPolygonDef());
+                // The file is closed whether or not the reads succeed.
+                reader.Close();
             }
-
-            linear_damping = reader.ReadSingle();
-            angular_damping = reader.ReadSingle();
-            fixed_rotation = reader.ReadBoolean();
-
-            // The file is closed only on success; an exception while reading leaves the stream
-            // open.
-            reader.Close();
         }
 
         /// <summary>
-        /// Writes the layout that ReadBinary expects. A shorter file than an existing one leaves
-        /// the old tail bytes, because the writer opens without truncating.
+        /// Writes the layout that ReadBinary expects, replacing any existing file.
         /// </summary>
         public void WriteBinary(string file_path)
         {

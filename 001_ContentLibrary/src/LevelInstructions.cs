@@ -99,14 +99,18 @@ namespace ContentLibrary
         public void ReadBinary(string file_path)
         {
             GameDataReader reader = new GameDataReader(file_path);
-
-            int count = reader.ReadInt32();
-            for (int i = 0; i < count; i++)
+            try
             {
-                Add(reader.ReadGameObjectSource());
+                int count = reader.ReadInt32();
+                for (int i = 0; i < count; i++)
+                {
+                    Add(reader.ReadGameObjectSource());
+                }
             }
-
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
         }
 
         /// <summary>

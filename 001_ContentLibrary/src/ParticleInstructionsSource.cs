@@ -29,53 +29,62 @@ namespace ContentLibrary
         public void ReadBinary(string file_path)
         {
             GameDataReader reader = new GameDataReader(file_path);
-
-            int count = reader.ReadInt32();
-            // A negative count in the file makes these allocations throw.
-            color_instructions = new Color[count + 1];
-            color_markers = new float[count];
-
-            for (int i = 0; i <= count; i++)
+            try
             {
-                color_instructions[i] = reader.ReadColor();
+                int count = reader.ReadInt32();
+                // A negative count in the file makes these allocations throw.
+                color_instructions = new Color[count + 1];
+                color_markers = new float[count];
+
+                for (int i = 0; i <= count; i++)
+                {
+                    color_instructions[i] = reader.ReadColor();
+                }
+                for (int i = 0; i < count; i++)
+                {
+                    color_markers[i] = reader.ReadSingle();
+                }
+
+                // Layout after the colours and markers is delta size, velocity damp rate, then the
+                // minimum and maximum delta theta.
+                delta_size = reader.ReadSingle();
+                velocity_damp_rate = reader.ReadSingle();
+                min_delta_theta = reader.ReadSingle();
+                max_delta_theta = reader.ReadSingle();
             }
-            for (int i = 0; i < count; i++)
+            finally
             {
-                color_markers[i] = reader.ReadSingle();
+                reader.Close();
             }
-
-            // Layout after the colours and markers is delta size, velocity damp rate, then the
-            // minimum and maximum delta theta.
-            delta_size = reader.ReadSingle();
-            velocity_damp_rate = reader.ReadSingle();
-            min_delta_theta = reader.ReadSingle();
-            max_delta_theta = reader.ReadSingle();
-
-            reader.Close();
         }
 
         public void WriteBinary(string file_path)
         {
             GameDataWriter writer = new GameDataWriter(file_path);
-
-            // The count comes from the marker array, so ColorInstructions must hold at least
-            // markers plus one colours or the loop throws. Both arrays must be set before writing.
-            int instruction_upper_limit = ColorMarkers.Length;
-            writer.Write(instruction_upper_limit);
-            for (int i = 0; i <= instruction_upper_limit; i++)
+            try
             {
-                writer.Write(ColorInstructions[i]);
+                // The count comes from the marker array, so ColorInstructions must hold at least
+                // markers plus one colours or the loop throws. Both arrays must be set before
+                // writing.
+                int instruction_upper_limit = ColorMarkers.Length;
+                writer.Write(instruction_upper_limit);
+                for (int i = 0; i <= instruction_upper_limit; i++)
+                {
+                    writer.Write(ColorInstructions[i]);
+                }
+                for (int i = 0; i < instruction_upper_limit; i++)
+                {
+                    writer.Write(ColorMarkers[i]);
+                }
+                writer.Write(DeltaSize);
+                writer.Write(VelocityDampRate);
+                writer.Write(min_delta_theta);
+                writer.Write(max_delta_theta);
             }
-            for (int i = 0; i < instruction_upper_limit; i++)
+            finally
             {
-                writer.Write(ColorMarkers[i]);
+                writer.Close();
             }
-            writer.Write(DeltaSize);
-            writer.Write(VelocityDampRate);
-            writer.Write(min_delta_theta);
-            writer.Write(max_delta_theta);
-
-            writer.Close();
         }
 
         #endregion

@@ -14,10 +14,9 @@ namespace ContentLibrary
     public class GameDataWriter : BinaryWriter
     {
         /// <summary>
-        /// OpenOrCreate does not truncate, so writing less than an existing file leaves its old
-        /// trailing bytes.
+        /// Create truncates an existing file, so no old trailing bytes are left after the new data.
         /// </summary>
-        public GameDataWriter(string file_path) : base(new FileStream(file_path, FileMode.OpenOrCreate))
+        public GameDataWriter(string file_path) : base(new FileStream(file_path, FileMode.Create))
         {
         }
 

@@ -75,11 +75,10 @@ namespace MindBender
         public override void DrawBackLayer(SpriteBatch sprite_batch)
         {
             Vector2 location = Util.Convert(this.Body.GetPosition());
-            // Scale is taken from the laser beam texture's width, but the sprite drawn is the
-            // explosion texture, and DEFAULT_ORIGIN assumes a 256 x 256 texture.
+            // DEFAULT_ORIGIN is the centre of the 256 x 256 laser beam texture.
             float scale = LASER_BEAM_SIZE / Data.laser_beam_texture.Width;
 
-            sprite_batch.Draw(Data.explosion_textures,
+            sprite_batch.Draw(Data.laser_beam_texture,
                 location, null, Constants.LASER_BEAM_COLOR, Util.DegreeToRadian(theta), Constants.DEFAULT_ORIGIN, scale, SpriteEffects.None, 0.5f);
         }
 

@@ -398,7 +398,7 @@ namespace MindBender {
         public float Pp {
             set {
                 if (value >= max_pp) {
-                    pp = max_hp;
+                    pp = max_pp;
 
                 }
                 else if (value <= 0) {

@@ -32,6 +32,9 @@ namespace MindBender
 		//The cursor that this controller controls.
 		private Cursor control_target;
 
+		//The keyboard as the last step read it, so that a held key toggles only once.
+		private KeyboardState last_state;
+
 		//Constructor
 		public CursorController(Cursor control_target)
 		{
@@ -52,6 +55,8 @@ namespace MindBender
 			//Read the current state of the keyboard, and determine
 			//the movement of the cursor.
 			KeyboardState current_state = Keyboard.GetState();
+			KeyboardState previous_state = last_state;
+			last_state = current_state;
 
 			//Modify character sprite before computations are performed
             if (current_state.IsKeyDown(CONTROL_UP))
@@ -154,17 +159,16 @@ namespace MindBender
 				return;
             }
 
-            // The toggle fires on every step while V is held, so holding the key flips the vortex
-            // again and again.
-            if (current_state.IsKeyDown(CONTROL_VORTEX) && control_target.Pp > 0 && control_target.Association >= 1)
+            // The toggle fires only on the step that V goes down, however long the key is held.
+            if (current_state.IsKeyDown(CONTROL_VORTEX) && previous_state.IsKeyUp(CONTROL_VORTEX) && control_target.Pp > 0 && control_target.Association >= 1)
             {
                 control_target.ToggleVortex();
                 return;
             }
 
             // Because the branches above return early, the energy ball is only checked when no
-            // push, pull, shockwave or vortex key is active.
-            if (current_state.IsKeyDown(CONTROL_ENERGY_BALL) && control_target.Pp > 0 && control_target.Association >= 3)
+            // push, pull or shockwave key is held and V has not just gone down.
+            if (current_state.IsKeyDown(CONTROL_ENERGY_BALL) && previous_state.IsKeyUp(CONTROL_ENERGY_BALL) && control_target.Pp > 0 && control_target.Association >= 3)
             {
                 control_target.ToggleBall();
                 return;

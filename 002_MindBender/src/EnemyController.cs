@@ -605,7 +605,8 @@ namespace MindBender
 
             if (path != null && !path.IsEmpty())
             {
-                // The first path block becomes an attraction, or a repulsion when fleeing.
+                // The first path block is an attraction; SteerSource gives a path block the same
+                // pull when fleeing, so a fleeing enemy follows its flee path.
                 LevelGridBlock next_block = path.PullFromStart();
                 sources.Add(new SteerSource(next_block, this.Enemy.Body.GetPosition(), state == STATE_FLEE));
 

@@ -79,11 +79,9 @@ namespace MindBender
         {
             Vector2 position = Util.Convert(Body.GetPosition());
             Vector2 origin = new Vector2(Data.vortex_texture.Width / 2f, Data.vortex_texture.Height / 2f);
-            // The scale comes from the vortex texture's width, but the enemy texture is what gets
-            // drawn.
             float scale = VORTEX_SIZE / Data.vortex_texture.Width;
             // The range runs from -1 to 201 so the tint never fully reaches either end.
-            sprite_batch.Draw(Data.default_Enemy_texture, position, null, Util.GetBlend(periodic_progress, -1, 200 + 1, Constants.TRANSPARENT_BLACK, Constants.OPAQUE_BLACK), 0, origin, scale, SpriteEffects.None, 0.0f);
+            sprite_batch.Draw(Data.vortex_texture, position, null, Util.GetBlend(periodic_progress, -1, 200 + 1, Constants.TRANSPARENT_BLACK, Constants.OPAQUE_BLACK), 0, origin, scale, SpriteEffects.None, 0.0f);
         }
 
         public override void Draw(SpriteBatch sprite_batch)

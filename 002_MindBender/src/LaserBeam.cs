@@ -36,11 +36,10 @@ namespace MindBender
         {
             if (!fired)
             {
-                // Velocity is set only once, on the first update, and is multiplied by
-                // LASER_BEAM_VELOCITY a second time when applied.
+                // Velocity is set only once, on the first update.
                 Vec2 velocity = Util.GetVec(LASER_BEAM_VELOCITY, theta);
 
-                Body.SetLinearVelocity(velocity * LASER_BEAM_VELOCITY);
+                Body.SetLinearVelocity(velocity);
                 fired = true;
             }
         }
@@ -67,7 +66,7 @@ namespace MindBender
             Vector2 origin = new Vector2(Data.laser_beam_texture.Width / 2.0f, Data.laser_beam_texture.Height / 2.0f);
             float ScaleRatio = LASER_BEAM_SIZE / Data.laser_beam_texture.Width;
 
-            sprite_batch.Draw(Data.explosion_textures, location, null, Constants.LASER_BEAM_COLOR, Util.DegreeToRadian(theta), Constants.DEFAULT_ORIGIN, ScaleRatio, SpriteEffects.None, .5f);
+            sprite_batch.Draw(Data.laser_beam_texture, location, null, Constants.LASER_BEAM_COLOR, Util.DegreeToRadian(theta), origin, ScaleRatio, SpriteEffects.None, .5f);
         }
 
         public override void Draw(SpriteBatch sprite_batch)

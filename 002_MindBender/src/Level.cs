@@ -169,21 +169,27 @@ namespace MindBender
 
             // Read in the game data.
             GameDataReader reader = new GameDataReader(file_path);
-            // A count of zero or less leaves the level with no objects, and so with no cursor.
-            int entities = reader.ReadInt32();
-
-            for (int i = 0; i < entities; i++)
+            try
             {
-                int type = reader.ReadInt32();
-                Vector2 location = Util.Convert(reader.ReadVec2());
-                int association = reader.ReadInt32();
-                int direction = reader.ReadInt32();  
+                // A count of zero or less leaves the level with no objects, and so with no cursor.
+                int entities = reader.ReadInt32();
 
-                // The cursor is expected to come from this data; Update reads Cursor every frame
-                // and would fail without one.
-                LevelReader.AddToLevel(type, this, location, association, direction);
+                for (int i = 0; i < entities; i++)
+                {
+                    int type = reader.ReadInt32();
+                    Vector2 location = Util.Convert(reader.ReadVec2());
+                    int association = reader.ReadInt32();
+                    int direction = reader.ReadInt32();  
+
+                    // The cursor is expected to come from this data; Update reads Cursor every
+                    // frame and would fail without one.
+                    LevelReader.AddToLevel(type, this, location, association, direction);
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
 
             //Intialize counter.
             frame_count = 0;

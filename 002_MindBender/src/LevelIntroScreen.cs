@@ -39,8 +39,7 @@ namespace MindBender {
                 this.time -= gameTime.ElapsedGameTime;
             }
             if (this.time <= TimeSpan.Zero) {
-                // Gameplay always starts with false here, even when isChallengeMode is true.
-                LoadingScreen.Load(this.ScreenManager, false, new GameScreen[] { new GameplayScreen(lid, false) });
+                LoadingScreen.Load(this.ScreenManager, false, new GameScreen[] { new GameplayScreen(lid, isChallengeMode) });
             }
         }
 

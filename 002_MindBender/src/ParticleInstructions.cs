@@ -56,25 +56,30 @@ namespace MindBender
         public void WriteBinary(String file_path)
         {
             GameDataWriter writer = new GameDataWriter(file_path);
-            int num_markers = ColorMarkers.Length;
-            writer.Write(num_markers);
-
-            for (int i = 0; i <= num_markers; i++) 
+            try
             {
-                writer.Write(ColorInstructions[i]);
-            }
+                int num_markers = ColorMarkers.Length;
+                writer.Write(num_markers);
 
-            for (int i = 0; i < num_markers; i++)
+                for (int i = 0; i <= num_markers; i++) 
+                {
+                    writer.Write(ColorInstructions[i]);
+                }
+
+                for (int i = 0; i < num_markers; i++)
+                {
+                    writer.Write(ColorMarkers[i]);
+                }
+
+                writer.Write(DeltaSize);
+                writer.Write(VelocityDampRate);
+                writer.Write(min_delta_theta);
+                writer.Write(max_delta_theta);
+            }
+            finally
             {
-                writer.Write(ColorMarkers[i]);
+                writer.Close();
             }
-
-            writer.Write(DeltaSize);
-            writer.Write(VelocityDampRate);
-            writer.Write(min_delta_theta);
-            writer.Write(max_delta_theta);
-
-            writer.Close();
         }
 
         public float[] ColorMarkers

@@ -304,9 +304,9 @@ namespace MindBender
         int b2_x = b2.GridX;
         int b2_y = b2.GridY;
 
-        // This is b1 minus b2, so b1 plus delta moves away from b2, not toward it.
-        int delta_x = b1_x - b2_x;
-        int delta_y = b1_y - b2_y;
+        // This is b2 minus b1, so the two blocks cut past are b1 moved toward b2 along one axis.
+        int delta_x = b2_x - b1_x;
+        int delta_y = b2_y - b1_y;
 
         if (delta_x != 0 && delta_y != 0)
         {

@@ -189,7 +189,7 @@ namespace MindBender
 							if(control_target is Scientist)
 							{
 				                ((Scientist)control_target).Scared = true;
-								((Scientist)control_target).LastSeenBlock = level.LevelGrid.GetBlock(((Cursor)obj).Body.GetPosition());
+								((Scientist)control_target).LastSeenBlock = level.LevelGrid.GetBlock(((PhysicsObject)obj).Body.GetPosition());
 				                ((Scientist)control_target).LastSeenTime = System.Diagnostics.Stopwatch.GetTimestamp();
 				                ((Scientist)control_target).IsUnderForce = true;
 							}

@@ -44,12 +44,18 @@ namespace MindBender
             try
             {
                 GameDataReader reader = new GameDataReader(file_path);
-
-                unlocked_levels = reader.ReadInt32();
-                difficulty = reader.ReadInt32();
-                unlocked_challenges = reader.ReadInt32();
-                dialog_status = reader.ReadInt32();
-                reader.Close();
+                try
+                {
+                    unlocked_levels = reader.ReadInt32();
+                    difficulty = reader.ReadInt32();
+                    unlocked_challenges = reader.ReadInt32();
+                    dialog_status = reader.ReadInt32();
+                }
+                finally
+                {
+                    // Closed before the defaults below are written over the same file.
+                    reader.Close();
+                }
             }
             catch (Exception)
             {

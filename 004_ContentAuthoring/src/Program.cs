@@ -21,14 +21,12 @@ namespace ContentAuthoring
         }
 
         /// <summary>
-        /// GameDataWriter does not truncate, so an old file goes first.
+        /// Makes the folder and gives the path of the named file in it.
         /// </summary>
         public static string NewFile(string folder, string name)
         {
             Directory.CreateDirectory(folder);
-            string path = Path.Combine(folder, name);
-            File.Delete(path);
-            return path;
+            return Path.Combine(folder, name);
         }
 
         #region Bodies
