@@ -227,8 +227,7 @@ namespace MindBender.Tests
         [Fact]
         public void HoldingTheVortexOrBallKeyTurnsItOnOnce()
         {
-            Level level = new Level();
-            LevelReader.AddToLevel(GameObjectContent.OBJECT_TYPE_PLAYER, level, new Vector2(400, 300), 3, Constants.RIGHT);
+            Level level = ScreenTests.OnlyElly(400, 300, 3);
             // Each key is held for longer than Elly's 20 updates between toggles.
             foreach (Keys key in new[] { CursorController.CONTROL_VORTEX, CursorController.CONTROL_ENERGY_BALL })
             {

@@ -22,7 +22,7 @@ namespace MindBender.Tests
         /// <summary>
         /// A level whose only object is Elly at the given place and power stage.
         /// </summary>
-        private static Level OnlyElly(float x, float y, int stage)
+        internal static Level OnlyElly(float x, float y, int stage)
         {
             Level level = new Level();
             LevelReader.AddToLevel(GameObjectContent.OBJECT_TYPE_PLAYER, level, new Vector2(x, y), stage, Constants.RIGHT);
