@@ -92,9 +92,7 @@ namespace MindBender
         /// </summary>
         public override ContentLibrary.GameObjectSource GetSource()
         {
-            // Source type 1 identifies an energy ball; the position is the body's current
-            // position.
-            return new ContentLibrary.GameObjectSource(1, Body.GetPosition());
+            return new ContentLibrary.GameObjectSource(Constants.BALL_INDEX, Body.GetPosition());
         }
 
         /// <summary>

@@ -106,8 +106,7 @@ namespace MindBender
       
         public override GameObjectSource GetSource()
         {
-            // Saved as type 23.
-            return new GameObjectSource(23, Body.GetPosition(), association, start_direction);
+            return new GameObjectSource(Constants.BOSS1_INDEX, Body.GetPosition(), association, start_direction);
         }
 
         public override void Collide(PhysicsObject physics_object, float speed)

@@ -131,7 +131,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            return new GameObjectSource( 19, Body.GetPosition(), association, start_direction);
+            return new GameObjectSource(Constants.BOSS2_INDEX, Body.GetPosition(), association, start_direction);
         }
 
         public override string GetTypeInfo()

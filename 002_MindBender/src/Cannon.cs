@@ -146,7 +146,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            return new GameObjectSource(9, Body.GetPosition(), association, direction);
+            return new GameObjectSource(Constants.CANNON_INDEX, Body.GetPosition(), association, direction);
         }
 
         public override string GetTypeInfo()

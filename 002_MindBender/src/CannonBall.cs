@@ -207,8 +207,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            // The number 10 is the save-state type code for a cannon ball.
-            return new GameObjectSource(10, Body.GetPosition());
+            return new GameObjectSource(Constants.CANNON_BALL_INDEX, Body.GetPosition());
         }
 
         public override string GetTypeInfo()

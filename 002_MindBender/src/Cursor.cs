@@ -359,8 +359,7 @@ namespace MindBender {
         // Creates a GameObjectSource from this GameObject
         public override GameObjectSource GetSource ()
         {
-            // The leading 0 is the type value passed to GameObjectSource for the cursor.
-            return new GameObjectSource (0, Body.GetPosition (), association, direction );
+            return new GameObjectSource (Constants.CURSOR_INDEX, Body.GetPosition (), association, direction );
         }
 
         public override String GetTypeInfo ()

@@ -146,7 +146,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            return new GameObjectSource(24, Body.GetPosition(), association, start_direction);
+            return new GameObjectSource(Constants.REAL_FINAL_BOSS_INDEX, Body.GetPosition(), association, start_direction);
         }
 
         public override string GetTypeInfo()

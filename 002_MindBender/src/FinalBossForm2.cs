@@ -178,8 +178,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            // Saved as type 17.
-            return new GameObjectSource(17, Body.GetPosition(), association, start_direction);
+            return new GameObjectSource(Constants.FINAL_BOSS_INDEX, Body.GetPosition(), association, start_direction);
         }
 
         public override string GetTypeInfo()

@@ -93,7 +93,7 @@ namespace MindBender
         public override GameObjectSource GetSource()
         {
             // Saved as type 1, which the loader builds as a Ball, not a health pack.
-            return new GameObjectSource(1, Body.GetPosition());
+            return new GameObjectSource(Constants.HEALTH_PACK_INDEX, Body.GetPosition());
         }
 
         public override string GetTypeInfo()

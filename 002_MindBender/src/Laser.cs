@@ -153,8 +153,7 @@ namespace MindBender
         }
         public override GameObjectSource GetSource()
         {
-            // 13 is the laser's type code in GameObjectSource.
-            return new GameObjectSource(13, Body.GetPosition(), association, direction);
+            return new GameObjectSource(Constants.LASER_INDEX, Body.GetPosition(), association, direction);
         }
 
         public override string GetTypeInfo()

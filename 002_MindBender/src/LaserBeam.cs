@@ -109,7 +109,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            return new GameObjectSource( 14, Body.GetPosition());
+            return new GameObjectSource(Constants.LASER_BEAM_INDEX, Body.GetPosition());
         }
 
         public override string GetTypeInfo()

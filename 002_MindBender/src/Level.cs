@@ -346,46 +346,46 @@ namespace MindBender
         {
             switch (type)
             {
-                case 0:
-                    // Type 0 also sets the level's Cursor; a second one replaces the reference but
+                case Constants.CURSOR_INDEX:
+                    // This also sets the level's Cursor; a second one replaces the reference but
                     // leaves the first in the list.
                     Cursor = new Cursor(this, location.X, location.Y, association, direction);
                     Add(Cursor);
                     break;
-                case 1:
+                case Constants.BALL_INDEX:
                     Add(new Ball(this, location.X, location.Y));
                     break;
-                case 2:
+                case Constants.DEFAULT_ENEMY_INDEX:
                     Add(new DefaultEnemy(this, location.X, location.Y, association, direction));
                     break;
-                case 3:
+                case Constants.METAL_BLOCK_INDEX:
                     Add(new MetalBlock(this, location.X, location.Y));
                     break;
-                case 4:
+                case Constants.WOOD_BLOCK_INDEX:
                     Add(new WoodBlock(this, location.X, location.Y));
                     break;
-                case 5:
+                case Constants.METAL_CRATE_INDEX:
                     Add(new MetalCrate(this, location.X, location.Y));
                     break;
-                case 6:
+                case Constants.WOOD_CRATE_INDEX:
                     Add(new WoodCrate(this, location.X, location.Y, association));
                     break;
-                case 7:
+                case Constants.BUTTON_INDEX:
                     Add(new Button(this, location.X, location.Y, association, direction));
                     break;
-                case 8:
+                case Constants.GATE_INDEX:
                     Add(new Gate(this, location.X, location.Y, association, direction));
                     break;
-                case 9:
+                case Constants.CANNON_INDEX:
                     Add(new Cannon(this, location.X, location.Y, association, direction));
                     break;
-                case 13:
+                case Constants.LASER_INDEX:
                     Add(new Laser(this, location.X, location.Y, association, direction));
                     break;
-                case 15:
+                case Constants.EXPLOSIVE_BARREL_INDEX:
                     Add(new ExplosiveBarrel(this, location.X, location.Y));
                     break;
-                case 16:
+                case Constants.DIALOGUE_TRIGGER_INDEX:
                     Add(new DialogueTrigger(this, location.X, location.Y, association));
                     break;
                 default:

@@ -102,12 +102,10 @@ namespace MindBender
                 case GameObjectContent.BOSS_2:
                     level.Add(new Boss2(level, location.X, location.Y, association, direction));
                     break;
-                // Types 23 and 24 are matched by raw value rather than a named constant, so
-                // renumbering the constants will not move them.
-                case 23:
+                case Constants.BOSS1_INDEX:
                     level.Add(new Boss1(level, location.X, location.Y, association, direction));
                     break;
-                case 24:
+                case Constants.REAL_FINAL_BOSS_INDEX:
                     level.Add(new FinalBoss(level, location.X, location.Y, association, direction));
                     break;
                 case GameObjectContent.SUPER_ENEMY:

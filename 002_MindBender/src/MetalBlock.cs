@@ -41,9 +41,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            // The number 3 is the save-state type code for a metal block; changing it breaks
-            // loading of saved games.
-            return new GameObjectSource(3, Body.GetPosition());
+            return new GameObjectSource(Constants.METAL_BLOCK_INDEX, Body.GetPosition());
         }
 
         public override string GetTypeInfo()

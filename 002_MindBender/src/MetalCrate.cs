@@ -46,8 +46,7 @@ namespace MindBender
         /// </summary>
         public override ContentLibrary.GameObjectSource GetSource()
         {
-            // Source type 5 identifies a metal crate.
-            return new ContentLibrary.GameObjectSource(5, Body.GetPosition());
+            return new ContentLibrary.GameObjectSource(Constants.METAL_CRATE_INDEX, Body.GetPosition());
         }
 
         /// <summary>

@@ -75,9 +75,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            // 2 is the poison pack's type code, the same value WoodCrate uses as item_index for
-            // spawning one.
-            return new GameObjectSource(2, Body.GetPosition());
+            return new GameObjectSource(Constants.POISON_PACK_INDEX, Body.GetPosition());
         }
 
         public override string GetTypeInfo()

@@ -61,7 +61,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            return new GameObjectSource(22, Body.GetPosition(), association, start_direction);
+            return new GameObjectSource(Constants.SCIENTIST_INDEX, Body.GetPosition(), association, start_direction);
         }
 
         public override void Collide(PhysicsObject physics_object, float speed)

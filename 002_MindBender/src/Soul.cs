@@ -80,7 +80,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            return new GameObjectSource(3, Body.GetPosition());
+            return new GameObjectSource(Constants.SOUL_INDEX, Body.GetPosition());
         }
 
         public override string GetTypeInfo()

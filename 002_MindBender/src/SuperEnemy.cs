@@ -49,7 +49,7 @@ namespace MindBender
 
         public override GameObjectSource GetSource()
         {
-            return new GameObjectSource( 21, Body.GetPosition(), association, start_direction);
+            return new GameObjectSource(Constants.SUPER_ENEMY_INDEX, Body.GetPosition(), association, start_direction);
         }
 
         public override string GetTypeInfo()

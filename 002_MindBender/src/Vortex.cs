@@ -78,7 +78,7 @@ namespace MindBender {
         public override void AddtoLevelGrid() {}
 
         public override GameObjectSource GetSource() {
-            return new GameObjectSource(11, this.Body.GetPosition());
+            return new GameObjectSource(Constants.VORTEX_INDEX, this.Body.GetPosition());
         }
 
 

@@ -98,7 +98,7 @@ namespace MindBender
         /// </summary>
         public override GameObjectSource GetSource()
         {
-            return new GameObjectSource(4, Body.GetPosition());
+            return new GameObjectSource(Constants.WOOD_BLOCK_INDEX, Body.GetPosition());
         }
 
         public override string GetTypeInfo()

@@ -49,15 +49,15 @@ namespace MindBender
         /// </summary>
         private void SpawnItem()
         {
-            if (item_index == 1)
+            if (item_index == Constants.HEALTH_PACK_INDEX)
             {
                 level.InsertionQueue.Enqueue(new HealthPack(level, Body.GetPosition().X, Body.GetPosition().Y));
             }
-            else if (item_index == 2)
+            else if (item_index == Constants.POISON_PACK_INDEX)
             {
                 level.InsertionQueue.Enqueue(new PoisonPack(level, Body.GetPosition().X, Body.GetPosition().Y));
             }
-            else if (item_index == 11)
+            else if (item_index == Constants.VORTEX_INDEX)
             {
                 level.InsertionQueue.Enqueue(new Vortex(level, Body.GetPosition().X, Body.GetPosition().Y));
             }
@@ -91,8 +91,8 @@ namespace MindBender
 
         public override ContentLibrary.GameObjectSource GetSource()
         {
-            // 6 is the wood crate's type code; item_index is stored so the drop is kept.
-            return new ContentLibrary.GameObjectSource(6, Body.GetPosition(), item_index);
+            // item_index is stored so the drop is kept.
+            return new ContentLibrary.GameObjectSource(Constants.WOOD_CRATE_INDEX, Body.GetPosition(), item_index);
         }
 
         public override string GetTypeInfo()
