@@ -45,7 +45,7 @@ namespace MindBender
             : base(level, location_x, location_y, association, direction, ENEMY_HP )
         {
             ball_initial_force = new Vec2(0,0);
-            psychic_force = 0;
+            psychic_force = Constants.PSYCHIC_NONE;
             fire_times = 0;
             fire_barrel = false;
             fire_crate = false;

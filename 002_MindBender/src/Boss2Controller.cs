@@ -29,8 +29,8 @@ namespace MindBender
             : base(enemy.Level)
         {
             this.enemy = enemy;
-            // Starts in state 3 and search mode instead of patrolling.
-            state = 3;
+            // Starts in search mode instead of patrolling.
+            state = STATE_SEARCH;
             enemy.EnterSearchMode();
         }
 
@@ -38,7 +38,7 @@ namespace MindBender
         {
             base.Step(step);
             // Force is cleared every step, so each pulse lasts one frame only.
-            enemy.PsychicForce = 0;
+            enemy.PsychicForce = Constants.PSYCHIC_NONE;
             // Attack cycle on a 300-frame period: a barrel at offset 0 if Elly is seen, then
             // psychic force pulses at offsets 10 and 20 if a crate was put down.
             if (level.FrameCount % BARREL_FIRE_RATE == 0)
@@ -56,14 +56,14 @@ namespace MindBender
             {
                 if (enemy.PutDownCrate)
                 {
-                    enemy.PsychicForce = 16;
+                    enemy.PsychicForce = Constants.PSYCHIC_SHOCKWAVE;
                 }
             }
             else if (level.FrameCount % BARREL_FIRE_RATE == BARREL_FIRE_COOL_DOWN)
             {
                 if (enemy.PutDownCrate)
                 {
-                    enemy.PsychicForce = 16;
+                    enemy.PsychicForce = Constants.PSYCHIC_SHOCKWAVE;
                     // Cleared on the second pulse only, so a crate put down gives exactly two
                     // pulses, 10 frames apart.
                     enemy.PutDownCrate = false;

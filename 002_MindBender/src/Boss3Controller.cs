@@ -32,7 +32,7 @@ namespace MindBender
             this.enemy = enemy;
             cool_down = 0;
             ball_fired = 0;
-            state = 3;
+            state = STATE_SEARCH;
             enemy.EnterSearchMode();
         }
 

@@ -38,8 +38,8 @@ namespace MindBender
             }
             if (physics_object is Enemy)
             {
-                // Only enemies in states 1 or 2 are sent back to search mode when struck.
-                if ((physics_object as Enemy).State == 2 || (physics_object as Enemy).State == 1)
+                // Only chilling or patrolling enemies are sent to search mode when struck.
+                if ((physics_object as Enemy).State == EnemyController.STATE_CHILL || (physics_object as Enemy).State == EnemyController.STATE_PATROL)
                 {
                     (physics_object as Enemy).EnterSearchMode();
                 }

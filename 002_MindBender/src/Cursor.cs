@@ -104,7 +104,7 @@ namespace MindBender {
          
             invincibility = 0;
 
-            psychic_force = 0;
+            psychic_force = Constants.PSYCHIC_NONE;
             psychic_strength = CURSOR_PSYCHIC_STRENGTH;
             psychic_radius = CURSOR_PSYCHIC_RADIUS;
 
@@ -259,12 +259,12 @@ namespace MindBender {
                 ((Button) physics_object).Press ();
             }
 
-            // Touching an enemy in state 1, 2 or 4 cancels its scared flag and switches it to
-            // search mode.
+            // Touching a patrolling, chilling or fleeing enemy cancels its scared flag and switches
+            // it to search mode.
             if ( physics_object is Enemy ) {
-                if (((Enemy)physics_object).State == 2 ||
-                    ((Enemy)physics_object).State == 1 ||
-                    ((Enemy)physics_object).State == 4) {
+                if (((Enemy)physics_object).State == EnemyController.STATE_CHILL ||
+                    ((Enemy)physics_object).State == EnemyController.STATE_PATROL ||
+                    ((Enemy)physics_object).State == EnemyController.STATE_FLEE) {
 
                         ((Enemy)physics_object).Scared = false;
                         ((Enemy)physics_object).EnterSearchMode ();
@@ -300,8 +300,8 @@ namespace MindBender {
         {
             if (toggle_delay <= 0) {
                 if (!has_ball) {
-                    // Creating a ball also sets the psychic force value to 32.
-                    PsychicForce = 32;
+                    // Creating a ball also sets the energy ball psychic force.
+                    PsychicForce = Constants.PSYCHIC_ENERGY_BALL;
                     generate_ball = true;
                 }
                 else {

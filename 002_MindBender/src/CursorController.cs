@@ -128,13 +128,12 @@ namespace MindBender
 
 
 			// This is reset on every step, so a psychic force lasts only while its key is held.
-			control_target.PsychicForce = 0;
+			control_target.PsychicForce = Constants.PSYCHIC_NONE;
 
 			//Push while the F key is pressed
 			if (current_state.IsKeyDown(CONTROL_PUSH) && control_target.Pp > 0)
 			{
-				// A value of 2 means push and 1 means pull. These are the codes the cursor reads.
-				control_target.PsychicForce = 2;
+				control_target.PsychicForce = Constants.PSYCHIC_PUSH;
 				//use power
 				control_target.Pp -= PUSH_PP_USAGE;
 				return;
@@ -143,7 +142,7 @@ namespace MindBender
 			//Pull while the D key is pressed
 			if (current_state.IsKeyDown(CONTROL_PULL) && control_target.Pp > 0)
 			{
-				control_target.PsychicForce = 1;
+				control_target.PsychicForce = Constants.PSYCHIC_PULL;
 				//use power
 				control_target.Pp -= PULL_PP_USAGE;
 				return;
@@ -153,7 +152,7 @@ namespace MindBender
 			// positive Pp is enough to fire it.
 			if (current_state.IsKeyDown(CONTROL_SHOCKWAVE) && control_target.Pp > 0 && control_target.Association >= 2)
 			{
-				control_target.PsychicForce = 16;
+				control_target.PsychicForce = Constants.PSYCHIC_SHOCKWAVE;
 				//use power
 				control_target.Pp -= SHOCKWAVE_PP_USAGE;
 				return;

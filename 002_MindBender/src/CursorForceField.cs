@@ -5,8 +5,8 @@ using Microsoft.Xna.Framework.Input;
 namespace MindBender
 {
     /// <summary>
-    /// Emits particles matching the current PsychicForce value: 2 outward, 1 inward from the rim,
-    /// 16 a fast outward burst, 32 a fast inward rush.
+    /// Emits particles matching the current PsychicForce value: a push outward, a pull inward from
+    /// the rim, a shockwave a fast outward burst, an energy ball a fast inward rush.
     /// </summary>
     public class CursorForceField : ParticleEffect
     {
@@ -48,7 +48,7 @@ namespace MindBender
         {
             // These values are compared one by one; any other value spawns nothing, but existing
             // particles still update.
-            if (psychic_object.PsychicForce == 2)
+            if (psychic_object.PsychicForce == Constants.PSYCHIC_PUSH)
             {
                 for (int i = 0; i < NUM_PUSH_PULL_FORCE_PARTICLES_PER_FRAME; i++)
                 {
@@ -63,7 +63,7 @@ namespace MindBender
                 }
             }
 
-            if (psychic_object.PsychicForce == 1)
+            if (psychic_object.PsychicForce == Constants.PSYCHIC_PULL)
             {
                 for (int i = 0; i < NUM_PUSH_PULL_FORCE_PARTICLES_PER_FRAME; i++)
                 {
@@ -79,7 +79,7 @@ namespace MindBender
                 }
             }
 
-            if (psychic_object.PsychicForce == 16)
+            if (psychic_object.PsychicForce == Constants.PSYCHIC_SHOCKWAVE)
             {
                 for (int i = 0; i < NUM_SHOCKWAVE_PARTICLES_PER_FRAME; i++)
                 {
@@ -95,7 +95,7 @@ namespace MindBender
                 }
             }
 
-            if (psychic_object.PsychicForce == 32)
+            if (psychic_object.PsychicForce == Constants.PSYCHIC_ENERGY_BALL)
             {
                 for (int i = 0; i < NUM_BALL_GENERATION_PARTICLES_PER_FRAME; i++)
                 {

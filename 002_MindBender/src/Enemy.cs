@@ -258,7 +258,7 @@ namespace MindBender
         public void EnterSearchMode()
         {
             this.LastSeenTime = System.Diagnostics.Stopwatch.GetTimestamp();
-            state = 3;
+            state = EnemyController.STATE_SEARCH;
             search_block = null;
         }
 

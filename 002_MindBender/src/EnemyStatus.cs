@@ -5,8 +5,8 @@ using Microsoft.Xna.Framework.Input;
 namespace MindBender
 {
     /// <summary>
-    /// Icon above an enemy: sweat drops for status 4, a swaying search icon for 3, and a bobbing
-    /// alert icon for 0.
+    /// Icon above an enemy: sweat drops while it flees, a swaying search icon while it searches,
+    /// and a bobbing alert icon while it attacks.
     /// </summary>
     public class EnemyStatus : ParticleEffect
     {
@@ -40,7 +40,7 @@ namespace MindBender
         {
             this.theta = theta;
             frame_count = 0;
-            status = 2;
+            status = EnemyController.STATE_CHILL;
             delta_theta = 0;
             delta_displacement = 0;
         }
@@ -50,7 +50,7 @@ namespace MindBender
             frame_count += 1;
             // A sweat drop every 20 frames; with lives of 10 to 20 frames, the pool of 5 is never
             // exhausted.
-            if (status == 4 && frame_count % SWEAT_FIRE_FREQUENCY == 0)
+            if (status == EnemyController.STATE_FLEE && frame_count % SWEAT_FIRE_FREQUENCY == 0)
             {
                 Particle particle = alpha_particles.GetNext();
                 int life_span = Util.GetRandomInt(MIN_SWEAT_LIFE_SPAN, MAX_SWEAT_LIFE_SPAN);
@@ -65,12 +65,12 @@ namespace MindBender
                     Data.sweat_particle_instructions, START_SWEAT_SIZE,
                     life_span, particle_theta - 90f);
             }
-            else if (status == 3)
+            else if (status == EnemyController.STATE_SEARCH)
             {
                 // Swings the icon by up to ±15 degrees; phase advances 5 per frame.
                 delta_theta = Util.Sin(frame_count * STATUS_ROTATE_SPEED) * MAX_DELTA_THETA_RANGE;
             }
-            else if (status == 0)
+            else if (status == EnemyController.STATE_ATTACK)
             {
                 // Bobs the alert icon up to ±5 units from its resting offset.
                 delta_displacement = Util.Sin(frame_count * STATUS_ROTATE_SPEED) * MAX_DELTA_DISPLACEMENT_RANGE;
@@ -91,13 +91,13 @@ namespace MindBender
         {
             DrawAlphaParticles(sprite_batch);
 
-            if (status == 3)
+            if (status == EnemyController.STATE_SEARCH)
             {
                 sprite_batch.Draw(Data.search_texture, location + Util.GetVector(STATUS_DISPLACEMENT, theta + 90), null, Color.White,
                     Util.DegreeToRadian(theta + delta_theta + 180), EnemyStatus.STATUS_ORIGIN,
                          0.078125f, SpriteEffects.None, 1f);
             }
-            else if (status == 0)
+            else if (status == EnemyController.STATE_ATTACK)
             {
                 sprite_batch.Draw(Data.alert_texture, location + Util.GetVector(STATUS_DISPLACEMENT + delta_displacement, theta + 90), null, Color.White,
                     Util.DegreeToRadian(theta + 180), EnemyStatus.STATUS_ORIGIN,

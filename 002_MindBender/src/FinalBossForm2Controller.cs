@@ -25,9 +25,9 @@ namespace MindBender
         public FinalBossForm2Controller(FinalBossForm2 enemy) : base (enemy.Level) {
             this.enemy = enemy;
 
-            // Starts in state 3, the same state EnterSearchMode sets, so the boss hunts from the
-            // first step.
-            state = 3;
+            // Starts in the search state, the same state EnterSearchMode sets, so the boss hunts
+            // from the first step.
+            state = STATE_SEARCH;
 
             enemy.EnterSearchMode();
         }
@@ -35,9 +35,9 @@ namespace MindBender
         public override void Step(Box2DX.Dynamics.TimeStep step)
         {
             base.Step(step);
-            // The flamethrower is on only while the shared controller logic leaves state 0, and it
-            // is switched off in every other state on each step.
-            if (state == 0)
+            // The flamethrower is on only while the shared controller logic leaves it attacking,
+            // and it is switched off in every other state on each step.
+            if (state == STATE_ATTACK)
             {
                 enemy.TurnOnFlameThrower();
             }

@@ -1,7 +1,7 @@
 namespace MindBender
 {
     /// <summary>
-    /// Object with a psychic power; force codes seen here are 1, 2, 16 and 32.
+    /// Object with a psychic power; its force is one of the PSYCHIC_ codes in Constants.
     /// </summary>
     public interface Psychic
     {

@@ -8,7 +8,7 @@ using Box2DX.Collision;
 namespace MindBender
 {
     /// <summary>
-    /// Controller for the Scientist, which never attacks; every alarm sends it to state 4.
+    /// Controller for the Scientist, which never attacks; every alarm makes it flee.
     /// </summary>
     public class ScientistController : EnemyController
     {
@@ -27,17 +27,17 @@ namespace MindBender
         public ScientistController(Scientist enemy) : base (enemy.Level) {
             this.enemy = enemy;
 
-            // A non-negative association starts the scientist in state 2 and a negative one starts
-            // it in state 1; the controller and the enemy are set to the same value.
+            // A non-negative association starts the scientist chilling and a negative one starts it
+            // patrolling; the controller and the enemy are set to the same value.
             if (enemy.Association >= 0)
             {
-                state = 2;
-                enemy.State = 2;
+                state = STATE_CHILL;
+                enemy.State = STATE_CHILL;
             }
             else
             {
-                state = 1;
-                enemy.State = 1;
+                state = STATE_PATROL;
+                enemy.State = STATE_PATROL;
             }
         }
 
@@ -46,51 +46,51 @@ namespace MindBender
             // Fear takes priority over all sightings.
             if (this.Enemy.Scared)
             {
-                return 4;
+                return STATE_FLEE;
             }
 
-            // Takes the Elly sighting from a nearby ally in state 4 only when it is newer than its
-            // own, so stale information never overwrites fresher information.
+            // Takes the Elly sighting from a nearby ally only when it is newer than its own, so
+            // stale information never overwrites fresher information.
             if (sees_attacking_enemy && attacking_enemy.LastSeenTime > this.Enemy.LastSeenTime)
             {
                 this.Enemy.LastSeenBlock = attacking_enemy.LastSeenBlock;
                 this.Enemy.LastSeenTime = attacking_enemy.LastSeenTime;
-                return 4;
+                return STATE_FLEE;
             }
 
             if (sees_searching_enemy && searching_enemy.LastSeenTime > this.Enemy.LastSeenTime)
             {
                 this.Enemy.LastSeenBlock = searching_enemy.LastSeenBlock;
                 this.Enemy.LastSeenTime = searching_enemy.LastSeenTime;
-                return 4;
+                return STATE_FLEE;
             }
 
             if (sees_fleeing_enemy && fleeing_enemy.LastSeenTime > this.Enemy.LastSeenTime)
             {
                 this.Enemy.LastSeenBlock = fleeing_enemy.LastSeenBlock;
                 this.Enemy.LastSeenTime = fleeing_enemy.LastSeenTime;
-                return 4;
+                return STATE_FLEE;
             }
 
             switch (old_state)
             {
-                case 1:
-                case 2:
-                    if (sees_elly) { return 4; }
-                    if (this.Enemy.Alerted) { return 4; }
+                case STATE_PATROL:
+                case STATE_CHILL:
+                    if (sees_elly) { return STATE_FLEE; }
+                    if (this.Enemy.Alerted) { return STATE_FLEE; }
                     return old_state;
-                // Once in state 4 the scientist stays there; reaching the last seen block only
+                // Once fleeing the scientist keeps fleeing; reaching the last seen block only
                 // refreshes the timestamp.
-                case 4:
+                case STATE_FLEE:
                     if (!sees_elly && enemy_block.Equals(this.Enemy.LastSeenBlock))
                     {
                         this.Enemy.LastSeenTime = System.Diagnostics.Stopwatch.GetTimestamp();
-                        return 4;
+                        return STATE_FLEE;
                     }
-                    return 4;
-                // Any other state, such as the 3 set by EnterSearchMode, falls back to 2.
+                    return STATE_FLEE;
+                // Any other state, such as the search set by EnterSearchMode, falls back to chill.
                 default:
-                    return 2;
+                    return STATE_CHILL;
             }
         }
 

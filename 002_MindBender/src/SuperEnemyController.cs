@@ -22,17 +22,17 @@ namespace MindBender
         {
             this.enemy = enemy;
 
-            // A non-negative association starts the enemy in state 2, otherwise state 1;
+            // A non-negative association starts the enemy chilling, otherwise patrolling;
             // controller and enemy are kept in step.
             if (enemy.Association >= 0)
             {
-                state = 2;
-                enemy.State = 2;
+                state = STATE_CHILL;
+                enemy.State = STATE_CHILL;
             }
             else
             {
-                state = 1;
-                enemy.State = 1;
+                state = STATE_PATROL;
+                enemy.State = STATE_PATROL;
             }
         }
 

@@ -27,7 +27,7 @@ namespace MindBender {
 
         //Constructor
         public Vortex(Level level, float location_x, float location_y) : base(level) {
-            this.psychic_force = 1;
+            this.psychic_force = Constants.PSYCHIC_PULL;
             this.psychic_strength = VORTEX_PSYCHIC_STRENGTH;
             // The psychic radius is half the drawn size. For example, a size of 160 gives a radius
             // of 80.
@@ -84,8 +84,8 @@ namespace MindBender {
 
         // These methods set and get this Psychic object's fields.
         public int PsychicForce {
-            // Always returns 1, no matter what value has been set.
-            get { return 1; }
+            // Always returns a pull, no matter what value has been set.
+            get { return Constants.PSYCHIC_PULL; }
             set { this.psychic_force = value; }
         }
         public float PsychicStrength {
