@@ -48,9 +48,9 @@ namespace MindBender
         /// </summary>
         public override void Collide(PhysicsObject physics_object, float speed)
         {
-            // Damage needs an impact speed above 80, and the shown code excludes FinalBossForm2
-            // from ball damage. A button is pressed at any speed.
-            if (physics_object is Destructable && !(physics_object is FinalBossForm2) && speed > 80)
+            // Damage needs an impact speed above 80, and FinalBossForm2 takes no ball damage. A
+            // button is pressed at any speed.
+            if (physics_object is Destructable && !(physics_object is FinalBossForm2) && speed > Constants.DAMAGING_SPEED)
                 ((Destructable)physics_object).ApplyDamage(BALL_COLLISION_DAMAGE);
 
             if (physics_object is Button)

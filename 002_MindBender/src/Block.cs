@@ -82,8 +82,8 @@ namespace MindBender
             List<Vector2> result = new List<Vector2>();
             // Grid cells are 20 units square, so a block centred at (45, 10) occupies cell (2, 0);
             // Floor keeps negative positions in the correct cell.
-            float x = (float)Math.Floor(Body.GetPosition().X / 20.0f);
-            float y = (float)Math.Floor(Body.GetPosition().Y / 20.0f);
+            float x = (float)Math.Floor(Body.GetPosition().X / Constants.GRID_SIZE);
+            float y = (float)Math.Floor(Body.GetPosition().Y / Constants.GRID_SIZE);
             result.Add(new Vector2(x, y));
             return result;
         }

@@ -96,7 +96,7 @@ namespace MindBender
             }
 
             //Update spin progress. 
-            delta_theta += Util.Interpolate(enemy_vortex.PeriodicProgress, 0, 200f, MIN_SPIN_SPEED, MAX_SPIN_SPEED);
+            delta_theta += Util.Interpolate(enemy_vortex.PeriodicProgress, 0, EnemyVortex.VORTEX_HALF_MAX_LIFE, MIN_SPIN_SPEED, MAX_SPIN_SPEED);
         }
 
         public override void Draw(SpriteBatch sprite_batch)
@@ -163,7 +163,7 @@ namespace MindBender
                 // texture to 60 units.
                 sprite_batch.Draw(Data.explosion_textures, Util.Convert(Body.GetPosition()), null,
                     Util.GetBlend(hurt_progress, 20, 0, Constants.HURT_START_COLOR, Constants.HURT_END_COLOR), 0,
-                    Constants.DEFAULT_ORIGIN, BOSS1_HURT_TEXTURE_SIZE / 256f, SpriteEffects.None, 0); 
+                    Constants.DEFAULT_ORIGIN, BOSS1_HURT_TEXTURE_SIZE / Constants.DEFAULT_TEXTURE_WIDTH, SpriteEffects.None, 0); 
             }
         }
         #endregion

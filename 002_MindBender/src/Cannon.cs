@@ -79,7 +79,7 @@ namespace MindBender
         public override void Collide(PhysicsObject physics_object, float speed)
         {
             // Only impacts faster than 80 deal damage, so resting contact does not hurt.
-            if (physics_object is Destructable && speed > 80f)
+            if (physics_object is Destructable && speed > Constants.DAMAGING_SPEED)
             {
                 ((Destructable)physics_object).ApplyDamage(CANNON_COLLISION_DAMAGE);
             }
@@ -117,13 +117,13 @@ namespace MindBender
             LevelGridBlock grid_block = level.LevelGrid.GetBlock(this.Body.GetPosition());
             if (grid_block != null)
                 grid_block.ContainedObjects.Add(this);
-            grid_block = level.LevelGrid.GetBlock(this.Body.GetPosition()-new Vec2(0,20));
+            grid_block = level.LevelGrid.GetBlock(this.Body.GetPosition()-new Vec2(0, Constants.GRID_SIZE));
             if (grid_block != null)
                 grid_block.ContainedObjects.Add(this);
-            grid_block = level.LevelGrid.GetBlock(this.Body.GetPosition()-new Vec2(20,0));
+            grid_block = level.LevelGrid.GetBlock(this.Body.GetPosition()-new Vec2(Constants.GRID_SIZE, 0));
             if (grid_block != null)
                 grid_block.ContainedObjects.Add(this);
-            grid_block = level.LevelGrid.GetBlock(this.Body.GetPosition()-new Vec2(20,20));
+            grid_block = level.LevelGrid.GetBlock(this.Body.GetPosition()-new Vec2(Constants.GRID_SIZE, Constants.GRID_SIZE));
             if (grid_block != null)
                 grid_block.ContainedObjects.Add(this);
 
@@ -135,8 +135,8 @@ namespace MindBender
             float x0, y0;
             // Cell index from 20-unit cells, e.g. X = 45 gives x0 = 2, so the occupied columns are
             // 2 and 1.
-            x0 = (float)System.Math.Floor((this.Body.GetPosition().X/20));
-            y0 = (float)System.Math.Floor((this.Body.GetPosition().Y / 20));
+            x0 = (float)System.Math.Floor((this.Body.GetPosition().X / Constants.GRID_SIZE));
+            y0 = (float)System.Math.Floor((this.Body.GetPosition().Y / Constants.GRID_SIZE));
             occupied_points.Add(new Vector2(x0, y0));
             occupied_points.Add(new Vector2(x0, y0 - 1f));
             occupied_points.Add(new Vector2(x0 - 1f, y0));

@@ -251,7 +251,7 @@ namespace MindBender {
         {
             // Impacts faster than 80 deal a fixed 5 damage to the other object, whatever their
             // speed.
-            if (physics_object is Destructable && speed > 80) {
+            if (physics_object is Destructable && speed > Constants.DAMAGING_SPEED) {
                 ((Destructable)physics_object).ApplyDamage (CURSOR_COLLISION_DAMAGE);
             }
 
@@ -274,7 +274,7 @@ namespace MindBender {
         }
         
         public override float GetDamagingSpeed() {
-            return 100;
+            return Constants.CURSOR_DAMAGING_SPEED;
         }
 
         /// <summary>
@@ -323,7 +323,7 @@ namespace MindBender {
                     Util.GetBlend ((float)hurt_progress, MAX_HURT_PROGRESS, 0, Constants.HURT_START_COLOR, Constants.HURT_END_COLOR),
                     0,
                     Constants.DEFAULT_ORIGIN, 
-                    HURT_TEXTURE_SIZE / 256f,
+                    HURT_TEXTURE_SIZE / Constants.DEFAULT_TEXTURE_WIDTH,
                     SpriteEffects.None,
                     0);
             }

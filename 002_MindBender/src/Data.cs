@@ -406,7 +406,7 @@ namespace MindBender
             // is resolved against the process's current working directory, not the content root.
             // Save writes back to this same path.
             saved_data = new SavedData();
-            saved_data.Load("Savedata.sd");
+            saved_data.Load(Constants.SAVE_FILE_PATH);
 
 
             //load levels
@@ -529,7 +529,7 @@ namespace MindBender
         /// </summary>
         public static void Save()
         {
-            saved_data.Save("Savedata.sd");
+            saved_data.Save(Constants.SAVE_FILE_PATH);
         }
 
         public static void Load()

@@ -138,7 +138,7 @@ namespace MindBender
 
             foreach (String word in wordArray)
             {
-                if (Data.font_text.MeasureString(line + word).X > 690)
+                if (Data.font_text.MeasureString(line + word).X > Constants.DIALOG_BOX_WIDTH)
                 {
                     returnString = returnString + line + '\n';
                     line = String.Empty;

@@ -217,7 +217,7 @@ namespace MindBender
             if (hurt_progress > 0)
             {
                 sprite_batch.Draw(Data.explosion_textures, Util.Convert(Body.GetPosition()), null, Util.GetBlend(hurt_progress, MAX_HURT_PROGRESS, 0,
-                    Constants.HURT_START_COLOR, Constants.HURT_END_COLOR), 0f, Constants.DEFAULT_ORIGIN, HURT_TEXTURE_SIZE / 256, SpriteEffects.None, 0);
+                    Constants.HURT_START_COLOR, Constants.HURT_END_COLOR), 0f, Constants.DEFAULT_ORIGIN, HURT_TEXTURE_SIZE / Constants.DEFAULT_TEXTURE_WIDTH, SpriteEffects.None, 0);
             }
         }
 

@@ -193,8 +193,8 @@ namespace MindBender
         // returns the direction in degrees based on its patrol endpoints
         protected float GetPatrolDirection()
         {
-            int x_modeled = (int)Math.Floor(Enemy.Body.GetPosition().X / 20.0f);
-            int y_modeled = (int)Math.Floor(Enemy.Body.GetPosition().Y / 20.0f);
+            int x_modeled = (int)Math.Floor(Enemy.Body.GetPosition().X / Constants.GRID_SIZE);
+            int y_modeled = (int)Math.Floor(Enemy.Body.GetPosition().Y / Constants.GRID_SIZE);
             // A (0, 0) pair means the endpoints are not set yet, so they are worked out lazily
             // here; if no wall is found they stay 0 and this runs again.
             if (Enemy.PatrolEndpointA == 0 && Enemy.PatrolEndpointB == 0)

@@ -51,7 +51,7 @@ namespace MindBender
             periodic_progress = VORTEX_HALF_MAX_LIFE - Math.Abs(VORTEX_HALF_MAX_LIFE - life);
             // Squaring the progress gives a slow build-up; at progress 100 the pull is 15 × 0.25 =
             // 3.75.
-            cursor_pull_strength = Util.Interpolate(periodic_progress * periodic_progress, 0, 200 * 200, 0, VORTEX_CURSOR_PULL_STRENGTH);
+            cursor_pull_strength = Util.Interpolate(periodic_progress * periodic_progress, 0, VORTEX_HALF_MAX_LIFE * VORTEX_HALF_MAX_LIFE, 0, VORTEX_CURSOR_PULL_STRENGTH);
             force_field.Update();
             // Weak pulls below 1 are skipped, and this also avoids work near the start and end of
             // each cycle.
@@ -81,7 +81,7 @@ namespace MindBender
             Vector2 origin = new Vector2(Data.vortex_texture.Width / 2f, Data.vortex_texture.Height / 2f);
             float scale = VORTEX_SIZE / Data.vortex_texture.Width;
             // The range runs from -1 to 201 so the tint never fully reaches either end.
-            sprite_batch.Draw(Data.vortex_texture, position, null, Util.GetBlend(periodic_progress, -1, 200 + 1, Constants.TRANSPARENT_BLACK, Constants.OPAQUE_BLACK), 0, origin, scale, SpriteEffects.None, 0.0f);
+            sprite_batch.Draw(Data.vortex_texture, position, null, Util.GetBlend(periodic_progress, -1, VORTEX_HALF_MAX_LIFE + 1, Constants.TRANSPARENT_BLACK, Constants.OPAQUE_BLACK), 0, origin, scale, SpriteEffects.None, 0.0f);
         }
 
         public override void Draw(SpriteBatch sprite_batch)

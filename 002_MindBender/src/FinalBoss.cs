@@ -110,7 +110,7 @@ namespace MindBender
                 ((Destructable)physics_object).ApplyDamage(EnemyAttackDamage);
             }
 
-            if (physics_object is Destructable && speed > 80f)
+            if (physics_object is Destructable && speed > Constants.DAMAGING_SPEED)
             {
                 ((Destructable)physics_object).ApplyDamage(ENEMY_COLLISION_DAMAGE);
             }
@@ -124,7 +124,7 @@ namespace MindBender
             {
                 hp -= damage;
                 invincibility = EnemyInvincibility;
-                hurt_progress = 20;
+                hurt_progress = MAX_HURT_PROGRESS;
             }
         }
 

@@ -88,7 +88,7 @@ namespace MindBender
             }
 
             // Collided with wall.
-            if (physics_object is Destructable && speed > 80)
+            if (physics_object is Destructable && speed > Constants.DAMAGING_SPEED)
             {
                 // If enemy goes fast enough it will destroy any block. 
                 ((Destructable)physics_object).ApplyDamage(ENEMY_COLLISION_DAMAGE);

@@ -33,7 +33,7 @@ namespace MindBender
 
             // Frames to wait after Hp reaches zero before showing game over, so the death is
             // visible: 30 updates.
-            deathDelay = 30;
+            deathDelay = Constants.DEATH_DELAY;
 
             TransitionOnTime = TimeSpan.FromSeconds(1.0);
             TransitionOffTime = TimeSpan.FromSeconds(1.0);

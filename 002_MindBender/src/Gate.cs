@@ -31,8 +31,8 @@ namespace MindBender
         {
             this.association = association;
             this.direction = direction;
-            // Directions 1 and 3 use the vertical body; 0 and 2 use the horizontal one.
-            if (direction == 1 || direction == 3)
+            // Right and left facing gates use the vertical body; the others use the horizontal one.
+            if (direction == Constants.RIGHT || direction == Constants.LEFT)
             {
                 SetBody(Data.vertical_block_body_instructions, location_x, location_y);
             }

@@ -73,7 +73,7 @@ namespace MindBender
         public override void Collide(MindBender.PhysicsObject physics_object, float speed)
         {
             // Only hits faster than 80 deal damage.
-            if (physics_object is Destructable && speed > 80)
+            if (physics_object is Destructable && speed > Constants.DAMAGING_SPEED)
             {
                 (physics_object as Destructable).ApplyDamage(LASER_COLLISION_DAMAGE);
             }
@@ -105,8 +105,8 @@ namespace MindBender
         }
 
         /// <summary>
-        /// Registers the cannon in its own block and in the block 20 units up for directions 1 and
-        /// 3, or 20 units left otherwise, so the grid covers its whole 40-unit size.
+        /// Registers the cannon in its own block and in the block 20 units up when it faces right or
+        /// left, or 20 units left otherwise, so the grid covers its whole 40-unit size.
         /// </summary>
         public override void AddtoLevelGrid()
         {
@@ -115,9 +115,9 @@ namespace MindBender
             {
                 temp.ContainedObjects.Add(this);
             }
-            if (direction == 1 || direction == 3)
+            if (direction == Constants.RIGHT || direction == Constants.LEFT)
             {
-                temp = level.LevelGrid.GetBlock(Body.GetPosition() - new Vec2(0, 20f));
+                temp = level.LevelGrid.GetBlock(Body.GetPosition() - new Vec2(0, Constants.GRID_SIZE));
                 if (temp != null)
                 {
                     temp.ContainedObjects.Add(this);
@@ -125,7 +125,7 @@ namespace MindBender
                 }
             }
             else {
-                temp = level.LevelGrid.GetBlock(Body.GetPosition() - new Vec2(20f, 0));
+                temp = level.LevelGrid.GetBlock(Body.GetPosition() - new Vec2(Constants.GRID_SIZE, 0));
                 if (temp != null)
                 {
                     temp.ContainedObjects.Add(this);
@@ -140,8 +140,8 @@ namespace MindBender
         public List<Vector2> GetOccupiedGridPoints()
         {
             List<Vector2> occupied_grid_points = new List<Vector2>();
-            float body_x = (float)Math.Floor(Body.GetPosition().X / 20f);
-            float body_y = (float)Math.Floor(Body.GetPosition().Y / 20f);
+            float body_x = (float)Math.Floor(Body.GetPosition().X / Constants.GRID_SIZE);
+            float body_y = (float)Math.Floor(Body.GetPosition().Y / Constants.GRID_SIZE);
 
             occupied_grid_points.Add(new Vector2(body_x, body_y));
             occupied_grid_points.Add(new Vector2(body_x, body_y - 1));

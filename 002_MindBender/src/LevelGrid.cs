@@ -44,8 +44,8 @@ namespace MindBender
             // Every block must exist before ConnectBlocks runs, since it looks up all eight
             // neighbours of each block.
             this.level = level;
-            columns = 40;
-            rows = 30;
+            columns = Constants.DWIDTH;
+            rows = Constants.DHEIGHT;
             grid_blocks = new LevelGridBlock[columns, rows];
             for (int x = 0; x < columns; x++)
                 for (int y = 0; y < rows; y++)
@@ -132,7 +132,7 @@ namespace MindBender
         {
             // The 800 by 600 bound matches 40 columns and 30 rows at 20 units per block. The upper
             // edge is exclusive, so 800 or 600 counts as outside.
-            return (x >= 0f && x < 800f) && (y >= 0f && y < 600f);
+            return (x >= 0f && x < Constants.LEVEL_WIDTH) && (y >= 0f && y < Constants.LEVEL_HEIGHT);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace MindBender
             // Floor keeps negative positions out of block 0. For example, x = -5 gives -1, which
             // IsInGrid rejects, while (int) truncation alone would give 0. A position of (45, 130)
             // maps to block (2, 6).
-            return GetBlockFromIndex((int)System.Math.Floor(x / 20f), (int)System.Math.Floor(y / 20f));
+            return GetBlockFromIndex((int)System.Math.Floor(x / Constants.GRID_SIZE), (int)System.Math.Floor(y / Constants.GRID_SIZE));
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace MindBender
                 // This is the number of 20-unit steps a ray may take. For example, the enemy sight
                 // radius of 800 allows 40 steps; the loop runs while dist <= max_blocks, so up to
                 // 41 blocks are visited.
-                int max_blocks = (int)System.Math.Ceiling(radius / 20f);
+                int max_blocks = (int)System.Math.Ceiling(radius / Constants.GRID_SIZE);
 
                 // Add the objects in the block into the list.
                 scan_block.Seen = true;
@@ -219,7 +219,7 @@ namespace MindBender
 		        for (theta = direction; theta <= direction + SUPA_SCAN_THETA; theta += SUPA_SCAN_DELTA_THETA)
 		        {
 			        // Gets the vector and location to scan.
-			        Vec2 delta = Util.GetVec(20f, theta);
+			        Vec2 delta = Util.GetVec(Constants.GRID_SIZE, theta);
 			        // The first sample lies one block length (20 units) along the ray, so the ray
 			        // starts just past the scanner.
 			        scanned_location = location + delta;
@@ -264,7 +264,7 @@ namespace MindBender
 		        for (theta = direction + SUPA_SCAN_THETA; theta <= direction + theta_span; theta += delta_theta)
 		        {
 			        // Gets the vector and location to scan.
-			        Vec2 delta = Util.GetVec(20f, theta);
+			        Vec2 delta = Util.GetVec(Constants.GRID_SIZE, theta);
 			        scanned_location = location + delta;
 			
 			        // Traverses outwards from the scanned_object.
@@ -303,7 +303,7 @@ namespace MindBender
 		        for (theta = direction; theta >= direction - SUPA_SCAN_THETA; theta -= SUPA_SCAN_DELTA_THETA)
 		        {
 			        // Gets the vector and location to scan.
-			        Vec2 delta = Util.GetVec(20f, theta);
+			        Vec2 delta = Util.GetVec(Constants.GRID_SIZE, theta);
 			        scanned_location = location + delta;
 			
 			        // Traverses outwards from the scanned_object.
@@ -341,7 +341,7 @@ namespace MindBender
 		        for (theta = direction - SUPA_SCAN_THETA; theta >= direction - theta_span; theta -= delta_theta)
 		        {
 			        // Gets the vector and location to scan.
-			        Vec2 delta = Util.GetVec(20f, theta);
+			        Vec2 delta = Util.GetVec(Constants.GRID_SIZE, theta);
 			        scanned_location = location + delta;
 			
 			        // Traverses outwards from the scanned_object.

@@ -54,9 +54,9 @@ namespace MindBender
             connected_blocks = new List<LevelGridPath>();
 
             // The center of cell (2, 3) is (50, 70), in pixels.
-            this.block_center = new Vector2(x * 20f +
-                10f, y * 20f +
-                10f);
+            this.block_center = new Vector2(x * Constants.GRID_SIZE +
+                Constants.GRID_SIZE / 2, y * Constants.GRID_SIZE +
+                Constants.GRID_SIZE / 2);
 
             this.neighbors = new List<LevelGridBlock>();
         }

@@ -265,20 +265,20 @@ namespace MindBender
         // objects costs more.
         if (block.Impassible())
           cost += 2 * 10000;
-        // Every type uses its cost times 20. For example, a metal crate gives 60 and a health pack
-        // gives -60, which makes blocks with health packs attractive.
+        // Every type uses its cost times the grid size. For example, a metal crate gives 60 and a
+        // health pack gives -60, which makes blocks with health packs attractive.
         if (obj is MetalCrate)
-          cost += 3 * 20;
+          cost += METALCRATE_COST * Constants.GRID_SIZE;
         if (obj is WoodCrate)
-          cost += 2 * 20;
+          cost += WOODCRATE_COST * Constants.GRID_SIZE;
         if (obj is ExplosiveBarrel)
-          cost += 2 * 20;
+          cost += EXPLOSIVE_BARREL_COST * Constants.GRID_SIZE;
         if (obj is DefaultEnemy)
-          cost += 0.2f * 20;
+          cost += ENEMY_COST * Constants.GRID_SIZE;
         if (obj is HealthPack)
-          cost += (-3) * 20;
+          cost += HEALTHPACK_COST * Constants.GRID_SIZE;
         if (obj is PoisonPack)
-          cost += 3 * 20;
+          cost += POISONPACK_COST * Constants.GRID_SIZE;
       }
       return cost;
     }

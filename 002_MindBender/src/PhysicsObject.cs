@@ -64,7 +64,7 @@ namespace MindBender
         public Body Body { get { return body; } }
 
         // minimum speed for an object to be destructed upon collision
-        public virtual float GetDamagingSpeed() { return 80.0f; }
+        public virtual float GetDamagingSpeed() { return Constants.DAMAGING_SPEED; }
 
         // adds the objec to a LevelGrid Space
         public virtual void AddtoLevelGrid()

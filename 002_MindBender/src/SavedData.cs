@@ -62,7 +62,7 @@ namespace MindBender
                 unlocked_levels = 0;
                 unlocked_challenges = 0;
                 dialog_status = 0;
-                difficulty = 1;
+                difficulty = Constants.DIFFICULTY_DEFAULT;
                 Data.Save();
             }
 
@@ -76,7 +76,7 @@ namespace MindBender
         /// </summary>
         private void ConfigureDifficulty()
         {
-            if (difficulty == 0)
+            if (difficulty == Constants.DIFFICULTY_EASY)
             {
                 //Easy difficulty
                 DefaultEnemyController.PATROL_SPEED = 0.5f;
@@ -94,7 +94,7 @@ namespace MindBender
 
             // Each step up in difficulty adds 0.5 to each speed. The super enemy is always one
             // step faster than the default enemy.
-            if (difficulty == 1)
+            if (difficulty == Constants.DIFFICULTY_NORMAL)
             {
                 //Default difficulty
                 DefaultEnemyController.PATROL_SPEED = 1;
@@ -110,7 +110,7 @@ namespace MindBender
                 SuperEnemy.ENEMY_COLLISION_DAMAGE = 10;
             }
 
-            if (difficulty == 2)
+            if (difficulty == Constants.DIFFICULTY_HARD)
             {
                 //Hard Difficulty
                 DefaultEnemyController.PATROL_SPEED = 1.5f;

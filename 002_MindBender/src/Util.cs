@@ -112,7 +112,7 @@ namespace MindBender
         /// <summary>
         /// The angle is in degrees, in the range [0, 360).
         /// </summary>
-        public static float GetRandomTheta() { return GetRandomFloat(360); }
+        public static float GetRandomTheta() { return GetRandomFloat(Constants.MAX_THETA); }
 
         public static float GetRandomFloat(float min, float max)
         {
@@ -348,7 +348,7 @@ namespace MindBender
         /// </summary>
         public static int GetIndex(float param)
         {
-            return (int)System.Math.Floor(param / 20f);
+            return (int)System.Math.Floor(param / Constants.GRID_SIZE);
         }
 
         #region Special Drawing Functions
@@ -359,7 +359,7 @@ namespace MindBender
         /// </summary>
         public static void DrawLightning(SpriteBatch sprite_batch, Vector2 location, float width, float height, float rotation)
         {
-            Vector2 scale = new Vector2(width / 256f, height / 256f);
+            Vector2 scale = new Vector2(width / Constants.DEFAULT_TEXTURE_WIDTH, height / Constants.DEFAULT_TEXTURE_HEIGHT);
             sprite_batch.Draw(Data.lightning_texture[(lightning_index++ / 2) % 10], location,
                               null, Color.White,
                               Util.DegreeToRadian(rotation), /* Rad */

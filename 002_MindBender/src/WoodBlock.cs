@@ -69,9 +69,8 @@ namespace MindBender
             if (invincibility <= 0)
             {
                 hp -= damage;
-                // The cooldown is set from the collision-damage constant, 10 frames, so with 20 hp
-                // two hits of 10 at least 10 frames apart break it.
-                invincibility = WOOD_BLOCK_COLLISION_DAMAGE; 
+                // With 20 hp, two hits of 10 at least 10 frames apart break it.
+                invincibility = WOOD_BLOCK_INVINCIBILITY; 
             }
         }
         #endregion
