@@ -86,11 +86,11 @@ namespace ContentLibrary
         /// </summary>
         public Color ReadColor()
         {
-            uint color_24 = ReadUInt32();
-            uint r = (color_24 & 0xff000000) >> 24;
-            uint g = (color_24 & 0x00ff0000) >> 16;
-            uint b = (color_24 & 0x0000ff00) >> 8;
-            uint a = (color_24 & 0x000000ff);
+            uint pixel_data = ReadUInt32();
+            uint r = (pixel_data & 0xff000000) >> 24;
+            uint g = (pixel_data & 0x00ff0000) >> 16;
+            uint b = (pixel_data & 0x0000ff00) >> 8;
+            uint a = (pixel_data & 0x000000ff);
 
             return new Color((byte)r, (byte)g, (byte)b, (byte)a);
         }

@@ -169,7 +169,7 @@ namespace ContentLibrary
         /// <param name="degree">direction of the vector.</param>
         public static Vector2 GetVector(float radius, float degree)
         {
-            return new Vector2((float)(radius * Cos(degree)), (float)(radius * Sin(degree)));
+            return new Vector2(radius * Cos(degree), radius * Sin(degree));
         }
 
 
@@ -180,7 +180,7 @@ namespace ContentLibrary
         public static Vector2 GetRandomConstantRadiusVector(float radius)
         {
             // The direction is drawn uniformly from 0 up to but not including 360 degrees.
-            return GetVector(radius, GetRandomFloat(360)); ;
+            return GetVector(radius, GetRandomFloat(360));
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace ContentLibrary
         /// </summary>
         public static Vec2 GetVec(float radius, float degree)
         {
-            return new Vec2((float)(radius * Cos(degree)), (float)(radius * Sin(degree)));
+            return new Vec2(radius * Cos(degree), radius * Sin(degree));
         }
         public static Vec2 GetRandomConstantRadiusVec(float radius)
         {

@@ -67,10 +67,10 @@ namespace MindBender
         }
 
         /// <summary>
-        /// Despite the name, this sets up a wood crate, not a barrel; ball_initial_direction is
-        /// expected to be a unit vector so the crate lands 40 units out.
+        /// Sets up a wood crate; ball_initial_direction is expected to be a unit vector so the crate
+        /// lands 40 units out.
         /// </summary>
-        public void FireBarrel(Vec2 ball_initial_direction)
+        public void FireCrate(Vec2 ball_initial_direction)
         {
             fire_crate = true;
 			ball_initial_force = ball_initial_direction * METAL_CRATE_FIRE_FORCE;
@@ -95,7 +95,7 @@ namespace MindBender
             // The field is repositioned before the base update, so it lags the body by one step.
             base.Update();
 
-            // A crate is spawned at most once per FireBarrel call, and PutDownCrate stays set
+            // A crate is spawned at most once per FireCrate call, and PutDownCrate stays set
             // until someone clears it.
             if (fire_crate )
             {
@@ -126,7 +126,7 @@ namespace MindBender
 
         public override void Draw(Microsoft.Xna.Framework.Graphics.SpriteBatch sprite_batch)
         {
-            sprite.Draw(sprite_batch, Util.Convert(Body.GetPosition()), ENEMY_SIZE, sprite_rotation + (float)System.Math.PI);
+            sprite.Draw(sprite_batch, Util.Convert(Body.GetPosition()), ENEMY_SIZE, sprite_rotation + Constants.PI);
         }
 
         public override GameObjectSource GetSource()

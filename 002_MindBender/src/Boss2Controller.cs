@@ -45,11 +45,11 @@ namespace MindBender
             {
                 if (sees_elly)
                 {
-                    // Direction is normalised with no force scaling, unlike Boss3, so FireBarrel
+                    // Direction is normalised with no force scaling, unlike Boss3, so FireCrate
                     // gets a unit vector.
                     Vec2 direction = elly.Body.GetPosition() - enemy.Body.GetPosition();
                     direction.Normalize();
-                    enemy.FireBarrel(direction);
+                    enemy.FireCrate(direction);
                 }
             }
             else if (level.FrameCount % BARREL_FIRE_RATE == SHOCKWAVE_DELAY_TIME)

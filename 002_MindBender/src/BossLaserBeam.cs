@@ -31,7 +31,7 @@ namespace MindBender
         {
             this.theta = theta;
 
-            BodyInstructions binst = Data.cannon_ball_body_instructions; ;
+            BodyInstructions binst = Data.cannon_ball_body_instructions;
             // A negative filter group stops Box2D collisions between bodies that share the same
             // group, so the beams never collide with each other.
             binst.SetFilterGroup(-999);

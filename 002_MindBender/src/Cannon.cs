@@ -99,7 +99,7 @@ namespace MindBender
             float scale = CANNON_SIZE / texture.Width;
             
             // direction counts quarter turns, e.g. direction 3 rotates the sprite by 3π/2.
-            sprite_batch.Draw(texture,temp_position, null, Color.White, direction*(float)System.Math.PI/2, origin, scale, SpriteEffects.None, 0.0f);
+            sprite_batch.Draw(texture,temp_position, null, Color.White, direction * Constants.PI / 2, origin, scale, SpriteEffects.None, 0.0f);
         }
 
         public override void DrawFrontLayer(SpriteBatch sprite_batch)

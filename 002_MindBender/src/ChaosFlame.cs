@@ -45,7 +45,7 @@ namespace MindBender
             {
                 // Takes one particle from the alpha pool each frame and resets it, which lets the
                 // pool recycle old particles up to MAX_SMOKE_PARTICLES.
-                Particle p = (Particle)alpha_particles.GetNext();
+                Particle p = alpha_particles.GetNext();
                 p.Reset(location, Util.GetRandomVariableRadiusVector(MAX_SMOKE_PARTICLE_SPEED),
                     Data.smoke_texture, Data.chaos_flame_smoke_instructions,
                 START_SMOKE_SIZE, Util.GetRandomInt(MIN_SMOKE_LIFE_SPAN, MAX_SMOKE_LIFE_SPAN),

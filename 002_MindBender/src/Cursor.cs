@@ -143,7 +143,7 @@ namespace MindBender {
             force_field = new CursorForceField (level, Util.Convert (Body.GetPosition ()), this);
 
             // direction counts quarter turns, so direction 1 gives pi/2 radians.
-            sprite_rotation = (float)direction * (float)System.Math.PI / (float)2;
+            sprite_rotation = direction * Constants.PI / 2;
            
         }
 
@@ -320,7 +320,7 @@ namespace MindBender {
                 sprite_batch.Draw ( Data.explosion_textures,
                     Util.Convert ( Body.GetPosition () ),
                     null,
-                    Util.GetBlend ((float)hurt_progress, MAX_HURT_PROGRESS, 0, Constants.HURT_START_COLOR, Constants.HURT_END_COLOR),
+                    Util.GetBlend (hurt_progress, MAX_HURT_PROGRESS, 0, Constants.HURT_START_COLOR, Constants.HURT_END_COLOR),
                     0,
                     Constants.DEFAULT_ORIGIN, 
                     HURT_TEXTURE_SIZE / Constants.DEFAULT_TEXTURE_WIDTH,

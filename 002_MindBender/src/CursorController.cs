@@ -72,14 +72,14 @@ namespace MindBender
                         new Vec2(-CURSOR_MOVEMENT_FORCE * (float)(Math.Sqrt(2) / 2), -CURSOR_MOVEMENT_FORCE * (float)(Math.Sqrt(2) / 2)),
                         control_target.Body.GetWorldCenter());
                     // A rotation of 0 points up and increases clockwise, so up-left is -pi/4.
-                    control_target.SpriteRotation = -(float)Math.PI / 4.0f;
+                    control_target.SpriteRotation = -Constants.PI / 4.0f;
                 }
                 else if (current_state.IsKeyDown(CONTROL_RIGHT))
                 {
                     control_target.Body.ApplyForce(
                         new Vec2(CURSOR_MOVEMENT_FORCE * (float)(Math.Sqrt(2) / 2), -CURSOR_MOVEMENT_FORCE * (float)(Math.Sqrt(2) / 2)),
                         control_target.Body.GetWorldCenter());
-                    control_target.SpriteRotation = (float)Math.PI / 4;
+                    control_target.SpriteRotation = Constants.PI / 4;
                 }
                 else
                 {
@@ -95,32 +95,32 @@ namespace MindBender
                     control_target.Body.ApplyForce(
                         new Vec2(-CURSOR_MOVEMENT_FORCE * (float)(Math.Sqrt(2) / 2), CURSOR_MOVEMENT_FORCE * (float)(Math.Sqrt(2) / 2)),
                         control_target.Body.GetWorldCenter());
-                    control_target.SpriteRotation = -(3 * (float)Math.PI) / 4;
+                    control_target.SpriteRotation = -(3 * Constants.PI) / 4;
                 }
                 else if (current_state.IsKeyDown(CONTROL_RIGHT))
                 {
                     control_target.Body.ApplyForce(
                         new Vec2(CURSOR_MOVEMENT_FORCE * (float)(Math.Sqrt(2) / 2), CURSOR_MOVEMENT_FORCE * (float)(Math.Sqrt(2) / 2)),
                         control_target.Body.GetWorldCenter());
-                    control_target.SpriteRotation = (3 * (float)Math.PI) / 4;
+                    control_target.SpriteRotation = (3 * Constants.PI) / 4;
                 }
                 else
                 {
                     control_target.Body.ApplyForce(new Vec2(0, CURSOR_MOVEMENT_FORCE), control_target.Body.GetWorldCenter());
-                    control_target.SpriteRotation = (float)Math.PI;
+                    control_target.SpriteRotation = Constants.PI;
                 }
                 control_target.SpriteState = 1;
             }
             else if (current_state.IsKeyDown(CONTROL_LEFT))
             {
                 control_target.Body.ApplyForce(new Vec2(-CURSOR_MOVEMENT_FORCE, 0), control_target.Body.GetWorldCenter());
-                control_target.SpriteRotation = -(float)Math.PI / 2;
+                control_target.SpriteRotation = -Constants.PI / 2;
                 control_target.SpriteState = 1;
             }
             else if (current_state.IsKeyDown(CONTROL_RIGHT))
             {
                 control_target.Body.ApplyForce(new Vec2(CURSOR_MOVEMENT_FORCE, 0), control_target.Body.GetWorldCenter());
-                control_target.SpriteRotation = (float)Math.PI / 2;
+                control_target.SpriteRotation = Constants.PI / 2;
                 control_target.SpriteState = 1;
             }
 

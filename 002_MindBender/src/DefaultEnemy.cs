@@ -45,7 +45,7 @@ namespace MindBender
             // Each frame is held for the count given here before the sprite advances.
             sprite = new Sprite(tx_array, 5);
             // Direction counts quarter turns, so 0 to 3 maps to 0, 90, 180 and 270 degrees.
-            sprite_rotation = (float)direction * MathHelper.PiOver2;
+            sprite_rotation = direction * MathHelper.PiOver2;
         }
 
         public override void Draw(SpriteBatch sprite_batch)

@@ -90,7 +90,7 @@ namespace MindBender
                 // This is fractional progress in characters. For example, a 16.7 ms frame at 50 ms
                 // per character adds about 0.33, so a new character appears roughly every third
                 // frame.
-                typedTextLength += (double)gameTime.ElapsedGameTime.TotalMilliseconds / (double)delayInMilliseconds;
+                typedTextLength += gameTime.ElapsedGameTime.TotalMilliseconds / delayInMilliseconds;
                 if (typedTextLength >= parsedText.Length)
                 {
                     typedTextLength = parsedText.Length;

@@ -131,7 +131,7 @@ namespace MindBender
         public override void Draw(SpriteBatch sprite_batch)
         {
             // Drawn turned half a circle, so the art's facing is opposite the body's.
-            sprite.Draw(sprite_batch, Util.Convert(Body.GetPosition()), ENEMY_SIZE, sprite_rotation + (float)System.Math.PI);
+            sprite.Draw(sprite_batch, Util.Convert(Body.GetPosition()), ENEMY_SIZE, sprite_rotation + Constants.PI);
         }
         #endregion
 

@@ -96,7 +96,7 @@ namespace MindBender
                 start_block.ContainedObjects.Add(this);
                 // A gate spans two blocks, so it is also added to the neighbor on the side of the
                 // block center where it sits.
-                if (direction == (int)Direction.UP || direction == (int)Direction.DOWN)
+                if (direction == Direction.UP || direction == Direction.DOWN)
                 {
                     if (my_position.Y > start_block.BlockCenter.Y)
                     {
@@ -130,7 +130,7 @@ namespace MindBender
             float x = (float)Math.Floor(Body.GetPosition().X / GATE_WIDTH);
             float y = (float)Math.Floor(Body.GetPosition().Y / GATE_WIDTH);
             grid_square_centers.Add(new Vector2(x, y));
-            if (direction == (int)Direction.UP || direction == (int)Direction.DOWN)
+            if (direction == Direction.UP || direction == Direction.DOWN)
             {
                 // Up and down gates also take the cell above; the others take the cell to the
                 // left.

@@ -55,7 +55,7 @@ namespace MindBender
             // Theta is kept in degrees and turned into radians only when drawn. Scale is based on
             // texture height, so size is the drawn height.
             spriteBatch.Draw(texture, location, null, color, Util.DegreeToRadian(theta),
-                origin, size / (float)texture.Height, SpriteEffects.None, 0);
+                origin, size / texture.Height, SpriteEffects.None, 0);
         }
         
         public void Reset(Vector2 location, Vector2 velocity, Texture2D texture, ParticleInstructions particle_instructions, float start_size, int max_life, float theta)

@@ -150,15 +150,15 @@ namespace MindBender
 
 
       //Path construction
-      Path pathi = new Path();
+      Path path = new Path();
       // The start block is never pushed, so the path begins at the first step away from the start.
       while (current.Prev != null)
       {
-        pathi.block_sequence.Push(current);
+        path.block_sequence.Push(current);
         current = current.Prev;
       }
       level.ResetPathfinding();
-      return pathi;
+      return path;
     }
 
 

@@ -73,7 +73,7 @@ namespace MindBender
             // grid.
             LevelGridBlock block = level.LevelGrid.GetBlock(Body.GetPosition());
             if (block != null)
-                block.ContainedObjects.Add((PhysicsObject)this);
+                block.ContainedObjects.Add(this);
         }
 
         // returns the object's location as a string

@@ -56,7 +56,7 @@ namespace MindBender
         public override void Draw(SpriteBatch sprite_batch)
         {
             // Rotated by an extra π, so the textures face opposite to the body rotation.
-            sprite.Draw(sprite_batch, Util.Convert(Body.GetPosition()), ENEMY_SIZE, sprite_rotation + (float)System.Math.PI);
+            sprite.Draw(sprite_batch, Util.Convert(Body.GetPosition()), ENEMY_SIZE, sprite_rotation + Constants.PI);
         }
 
         public override GameObjectSource GetSource()

@@ -232,7 +232,7 @@ namespace MindBender
 
             spriteBatch.Draw(blankTexture,
                                 new Rectangle(0, 0, viewport.Width, viewport.Height),
-                                new Color(0, 0, 0, (int)alpha));
+                                new Color(0, 0, 0, alpha));
 
             spriteBatch.End();
         }
@@ -245,7 +245,7 @@ namespace MindBender
 
             spriteBatch.Draw(blankTexture,
                                 new Rectangle(0, 0, viewport.Width, viewport.Height),
-                                new Color(255, 255, 255, (int)alpha));
+                                new Color(255, 255, 255, alpha));
 
             spriteBatch.End();
         }

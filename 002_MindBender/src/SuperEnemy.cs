@@ -44,7 +44,7 @@ namespace MindBender
         {
             // Half a turn is added to the rotation, so the sprite's art faces the opposite way to
             // the body's heading.
-            sprite.Draw(sprite_batch, Util.Convert(Body.GetPosition()), ENEMY_SIZE, sprite_rotation + (float)Math.PI);
+            sprite.Draw(sprite_batch, Util.Convert(Body.GetPosition()), ENEMY_SIZE, sprite_rotation + Constants.PI);
         }
 
         public override GameObjectSource GetSource()

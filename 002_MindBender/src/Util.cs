@@ -69,8 +69,8 @@ namespace MindBender
 
         public static Color GetBlend(float progress, Color start_color, Color end_color)
         {
-            return GetBlend(progress, (int)start_color.R, (int)start_color.G, (int)start_color.B, (int)start_color.A,
-                                      (int)end_color.R, (int)end_color.G, (int)end_color.B, (int)end_color.A);
+            return GetBlend(progress, start_color.R, start_color.G, start_color.B, start_color.A,
+                                      end_color.R, end_color.G, end_color.B, end_color.A);
         }
 
         public static Color GetBlend(float progress, float start, float end, Color start_color, Color end_color)
@@ -199,7 +199,7 @@ namespace MindBender
 
         public static Vector2 GetVector(float radius, float degree)
         {
-            return new Vector2((float)(radius * Cos(degree)), (float)(radius * Sin(degree)));
+            return new Vector2(radius * Cos(degree), radius * Sin(degree));
         }
 
         public static Vector2 GetRandomConstantRadiusVector(float radius)
@@ -265,7 +265,7 @@ namespace MindBender
 
         public static Vec2 GetVec(float radius, float degree)
         {
-            return new Vec2((float)(radius * Cos(degree)), (float)(radius * Sin(degree)));
+            return new Vec2(radius * Cos(degree), radius * Sin(degree));
         }
 
         public static Vec2 GetRandomConstantRadiusVec(float radius)
