@@ -13,7 +13,7 @@ namespace ContentAuthoring
     {
         static void Main(string[] args)
         {
-            string content = args.Length > 0 ? args[0] : "002_MindBender/Content";
+            string content = args.Length > 0 ? args[0] : "MindBender/Content";
             WriteBodies(Path.Combine(content, "Body Instructions"));
             WriteParticles(Path.Combine(content, "Particle Instructions"));
             Levels.Write(Path.Combine(content, "Levels"));
