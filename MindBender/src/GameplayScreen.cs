@@ -148,7 +148,7 @@ namespace MindBender
                     {
                         // Unlocks only when finishing the newest unlocked challenge, and stops at
                         // 6; replaying an older one saves nothing.
-                        if (Data.saved_data.UnlockedChallenges == lid && lid < 6)
+                        if (Data.saved_data.UnlockedChallenges == lid && lid < (int)ChallengeLevels.NUMBER_OF_CHALLENGE_LEVELS)
                         {
                             Data.saved_data.UnlockedChallenges += 1;
                             Data.Save();
